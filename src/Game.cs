@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 using System;
 
 public class Game : MonoBehaviour {

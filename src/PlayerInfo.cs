@@ -208,7 +208,7 @@ public class PlayerInfo {
 	private short ticket;
 
 	public void addTicket(int pTicketToAdd){
-		ticket++;
+		ticket += (short)pTicketToAdd;
 		PlayerPrefs.SetInt("ticket", (int) ticket);
 		PlayerPrefs.Save();
 	}

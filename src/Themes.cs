@@ -11,7 +11,7 @@ public class Themes : Button {
 	
 	}
 	public void init(int pId){
-	
+		id = pId;
 	}
 	public string getName(){
 		return LanguageManager.Instance.getStringArray("theme_names", id);
