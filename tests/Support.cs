@@ -23,13 +23,17 @@ public static class Support {
 	}
 
 	// What the player printed for these commands, one a line, run from the splash with the prefs file given.
-	public static string PlayOn(string prefs, params string[] commands) {
+	public static string PlayOn(string prefs, params string[] commands) { return PlayAt(null, prefs, commands); }
+
+	// The same against the Scoreoid address given (null: the player starts its own stand-in).
+	public static string PlayAt(string scoreoid, string prefs, params string[] commands) {
 		string config = AppContext.BaseDirectory.Contains("Release") ? "Release" : "Debug";
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(Root, "stubs", "Player", "bin", config, "net10.0", "Player.dll")) {
 			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 			StandardInputEncoding = new System.Text.UTF8Encoding(false) };
 		start.Environment["PLAYERPREFS_FILE"] = prefs;
 		start.Environment.Remove("SCOREOID_ADDRESS");
+		if (scoreoid != null) start.Environment["SCOREOID_ADDRESS"] = scoreoid;
 		using (Process player = Process.Start(start)) {
 			player.StandardInput.Write(string.Join("\n", commands) + "\n");
 			player.StandardInput.Close();
@@ -40,6 +44,15 @@ public static class Support {
 	}
 
 	public static string Play(params string[] commands) { return PlayOn(NewPrefs(), commands); }
+
+	// What the game's classes logged while action ran in this process.
+	public static string Capture(Action action) {
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
 
 	[ModuleInitializer]
 	internal static void Init() {

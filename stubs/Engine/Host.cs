@@ -41,9 +41,9 @@ namespace UnityEngine {
 			foreach (Transform child in root.transform.children) MakePrefab(child.gameObject);
 		}
 
-		public static void Press(Vector3 screenPoint) { Input.mousePosition = screenPoint; Input.down = Input.held = true; }
+		public static void Press(Vector3 screenPoint) { Input.mousePosition = screenPoint; Input.down = true; }
 		public static void MoveMouse(Vector3 screenPoint) { Input.mousePosition = screenPoint; }
-		public static void Release() { Input.up = true; Input.held = false; }
+		public static void Release() { Input.up = true; }
 		public static void KeyDown(KeyCode key) { Input.keys.Add(key); }
 		public static void Type(string text) {
 			if (TouchScreenKeyboard.last == null) return;
@@ -57,7 +57,6 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			frameCount++;
-			Time.unscaled += FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			float frameTime = Time.time;
@@ -183,8 +182,6 @@ namespace UnityEngine {
 
 		static bool Ready(Coroutine c) {
 			if (!c.owner || !c.owner.gameObject) { c.done = true; return false; }
-			Coroutine inner = c.waitingFor as Coroutine;
-			if (inner != null) return inner.done;
 			WWW www = c.waitingFor as WWW;
 			if (www != null) return www.isDone;
 			return frameCount >= c.resumeFrame && Time.time >= c.resumeTime - 1e-5f;

@@ -9,9 +9,9 @@ using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	public enum KeyCode { None = 0, Escape = 27 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { English = 10, French = 14, German = 15, Spanish = 34, Portuguese = 28, Unknown = 42 }
+	public enum KeyCode { Escape = 27 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum SystemLanguage { English = 10, French = 14 }
 	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 	public enum TouchScreenKeyboardType { Default }
 
@@ -20,12 +20,12 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		internal static float fixedTime, unscaled;
+		internal static float fixedTime;
 	}
 
 	public static class Input {
 		public static Vector3 mousePosition { get; internal set; }
-		internal static bool down, up, held;
+		internal static bool down, up;
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && down; }
@@ -112,7 +112,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -133,7 +132,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop, playOnAwake = true;
-		public float pitch = 1, volume = 1;
+		public float pitch = 1;
 		public AudioRolloffMode rolloffMode;
 		[NonSerialized] bool playing;
 

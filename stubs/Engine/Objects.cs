@@ -142,7 +142,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene) {
 			this.name = name;
@@ -180,8 +179,6 @@ namespace UnityEngine {
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;
 			foreach (Component c in components.ToArray()) {
@@ -210,7 +207,6 @@ namespace UnityEngine {
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
 		public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -247,10 +243,6 @@ namespace UnityEngine {
 			Host.Step(c);
 			if (!c.done) Host.coroutines.Add(c);
 			return c;
-		}
-
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in Host.coroutines) if (c.owner == this) c.done = true;
 		}
 
 		public void Invoke(string methodName, float time) {
@@ -293,7 +285,7 @@ namespace UnityEngine {
 			}
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale {
 			get {

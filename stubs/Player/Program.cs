@@ -12,7 +12,7 @@ public static class Program {
 		Menus.Register();
 		Levels.Register();
 		if (Settings.ScoreoidAddress == null) {
-			Scoreoid.ScoreoidServer server = new Scoreoid.ScoreoidServer();
+			Scoreoid.ScoreoidServer server = new Scoreoid.ScoreoidServer(Settings.PrefsFile + ".scoreoid");
 			server.Start();
 			Settings.ScoreoidAddress = server.Address;
 		}

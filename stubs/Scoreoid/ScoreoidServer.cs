@@ -1,5 +1,5 @@
 // Stand-in for the Scoreoid high-score service (https://www.scoreoid.com/api/...): a small HTTP server on a
-// loopback port that keeps players and their scores in memory and answers the form posts the game sends
+// loopback port that keeps players and their best scores (in a file, as a server keeps them across runs) and answers the form posts the game sends
 // (createPlayer, getPlayerRank, createScore, countPlayers, getBestScores) in Scoreoid's XML.
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,24 @@ namespace Scoreoid
 
 		public string Address { get; private set; }
 
-		public ScoreoidServer() { }
+		readonly string file;
+
+		// file: where the players and their best scores are kept ("name<TAB>score" lines), read now if it exists.
+		public ScoreoidServer(string file)
+		{
+			this.file = file;
+			if (File.Exists(file))
+				foreach (string line in File.ReadAllLines(file))
+				{
+					string[] parts = line.Split('\t');
+					if (parts.Length == 2) Add(parts[0], long.Parse(parts[1], CultureInfo.InvariantCulture));
+				}
+		}
+
+		void Save()
+		{
+			File.WriteAllLines(file, players.Values.OrderBy(x => x.bestSeq).Select(x => x.name + "\t" + x.best.ToString(CultureInfo.InvariantCulture)));
+		}
 
 		public void Start()
 		{
@@ -104,12 +121,14 @@ namespace Scoreoid
 					if (string.IsNullOrEmpty(name)) return "<error>Username is required</error>";
 					if (players.ContainsKey(name)) return "<error>Username already taken</error>";
 					Add(name, hasScore ? score : 0);
+					Save();
 					return "<success>The player has been created</success>";
 				case "createScore":
 					if (string.IsNullOrEmpty(name)) return "<error>Username is required</error>";
 					if (!hasScore) return "<error>Score is required</error>";
 					if (!players.TryGetValue(name, out Player p)) Add(name, score);
 					else if (score > p.best) { p.best = score; p.bestSeq = ++seq; }
+					Save();
 					return "<success>The score has been saved</success>";
 				case "getPlayerRank":
 					if (name == null || !players.ContainsKey(name)) return "<error>Player not found</error>";
