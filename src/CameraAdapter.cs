@@ -164,9 +164,9 @@ public class CameraAdapter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only when nothing is current does this show the first non-null queued notice; it leaves the
-	/// list and currentMessage as they are. A destroyed notice compares equal to null in Unity, so
-	/// the list is cleared once every entry is gone.
+	/// Only when nothing is current does this show the first non-null queued notice, which becomes
+	/// current. A destroyed notice compares equal to null in Unity, so the list is cleared once every
+	/// entry is gone.
 	/// </summary>
 	public void checkNextMessageToDisplay(){
 		if(currentMessage == null){
@@ -174,6 +174,7 @@ public class CameraAdapter : MonoBehaviour {
 				bool hasSomethingToDisplay = false;
 				foreach (InformationMessage message in listOfMessages) {
 					if(message != null){
+						currentMessage = message;
 						message.display();
 						hasSomethingToDisplay = true;
 						break;

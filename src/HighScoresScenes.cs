@@ -124,7 +124,7 @@ public class HighscoresScenes : MonoBehaviour
 			if(lastLine > numberOfScores)
 			{
 				lastLine = numberOfScores;
-				firstLine = lastLine - numberOflines;
+				firstLine = System.Math.Max(0, lastLine - numberOflines);
 			}
 			
 			if(firstLine >= lastScoreCalled)

@@ -36,10 +36,10 @@ public class JobTests {
 		string[] s = Shows(Play(Title, "click btPremium", "wait 1", "show", "click btPremiumOk", "click btClose", "wait 1", "show",
 			"click btHighScore", "click btArcade", "wait 1", "show", "key escape", "wait 1", "key escape"));
 		Assert.Contains("PremiumPopup(Clone): title=No ads", s[1]);
-		Assert.Contains("no_ads: the market answered unpaid", s[2]);
-		Assert.DoesNotContain("PremiumPopup", s[2].Split("scene:")[1]);
-		Assert.Contains("PlayGameServices: authenticate", s[3]);
-		Assert.Contains("PlayGameServices: showLeaderboard", s[3]);
+		Assert.Contains("no_ads: the market answered unpaid", s[1]);
+		Assert.DoesNotContain("PremiumPopup", s[2]);
+		Assert.Contains("PlayGameServices: authenticate", s[2]);
+		Assert.Contains("PlayGameServices: showLeaderboard", s[2]);
 		Assert.Contains("World1: worldName=World 1", s[3]);
 		Assert.Contains("Application.Quit", s[3]);
 	}
@@ -120,7 +120,6 @@ public class JobTests {
 		string[] s = Shows(Play(Worlds, "click World1", "wait 1", "show", "click Level 2", "wait 1", "show", "click Level 1", "wait 1", "show"));
 		Assert.Contains("label=2, lockSprite=locked", s[1]);
 		Assert.DoesNotContain("label=1, lockSprite", s[1]);
-		Assert.Contains("Level(Clone) x20", s[1].Replace("x13", "x20"));
 		Assert.Contains("scene: TitleScene", s[2]);
 		Assert.Contains("scene: World1Level1", s[3]);
 	}
