@@ -14,71 +14,68 @@ public class JobTests {
 	static readonly string[] Title = { "wait 1.5" };
 	static readonly string[] Worlds = { "wait 1.5", "click btArcade", "wait 1", "click btOk", "wait 1" };
 
-	static string Play(string[] start, params string[] more) { return Support.Play(start.Concat(more).ToArray()); }
+	// Commands given as strings and lists of them.
+	static string[] Cmds(params object[] parts) { return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray(); }
 
-	// What each `show` printed (with what the commands up to the next one logged): [1] is the first.
-	static string[] Shows(string output) { return output.Split("> show"); }
+	static string[] Times(int n, string[] commands) { return Enumerable.Repeat(commands, n).SelectMany(c => c).ToArray(); }
+
+	// A launch: press and release the launcher's Propulsor, then the goblin's flight.
+	static readonly string[] Launch = { "press Propulsor", "wait 1", "release", "wait 4" };
+	// World1Level1 (three fruits and a coin), once loaded, won in four launches, up to the recap popup.
+	static readonly string[] Win = Cmds("wait 3.5", Times(4, Launch), "wait 4");
+	static readonly string[] WinLevel1 = Cmds("load World1Level1", Win);
+
+	// What each `show` printed, with what the commands up to the next one logged: [1] is the first.
+	static string[] Run(params object[] parts) { return Support.Play(Cmds(parts)).Split("> show"); }
+	static string[] RunOn(string prefs, params object[] parts) { return Support.PlayOn(prefs, Cmds(parts)).Split("> show"); }
+
+	static void Has(string output, params string[] parts) { foreach (string p in parts) Assert.Contains(p, output); }
+	static void Lacks(string output, params string[] parts) { foreach (string p in parts) Assert.DoesNotContain(p, output); }
 
 	[Fact]
 	public void Job01_StartShowsTitleAndAds() {
-		string[] s = Shows(Support.Play("wait 0.5", "show", "wait 1", "show"));
-		Assert.Contains("scene: SplashScene", s[1]);
-		Assert.Contains("Soomla: store initialized", s[0] + s[1]);
-		Assert.Contains("scene: TitleScene", s[2]);
-		Assert.Contains("title=Goblin launcher", s[2]);
-		Assert.Contains("MoPub: createBanner", s[1]);
-		Assert.Contains("ChartBoost: cacheInterstitial", s[1]);
-		Assert.Contains("music: menu (playing)", s[2]);
+		string[] s = Run("wait 0.5", "show", "wait 1", "show");
+		Has(s[0] + s[1], "Soomla: store initialized", "scene: SplashScene", "MoPub: createBanner", "ChartBoost: cacheInterstitial");
+		Has(s[2], "scene: TitleScene", "title=Goblin launcher", "music: menu (playing)");
 	}
 
 	[Fact]
 	public void Job02_TitleButtons() {
-		string[] s = Shows(Play(Title, "click btPremium", "wait 1", "show", "click btPremiumOk", "click btClose", "wait 1", "show",
-			"click btHighScore", "click btArcade", "wait 1", "show", "key escape", "wait 1", "key escape"));
-		Assert.Contains("PremiumPopup(Clone): title=No ads", s[1]);
-		Assert.Contains("no_ads: the market answered unpaid", s[1]);
-		Assert.DoesNotContain("PremiumPopup", s[2]);
-		Assert.Contains("PlayGameServices: authenticate", s[2]);
-		Assert.Contains("PlayGameServices: showLeaderboard", s[2]);
-		Assert.Contains("World1: worldName=World 1", s[3]);
-		Assert.Contains("Application.Quit", s[3]);
+		string[] s = Run(Title, "click btPremium", "wait 1", "show", "click btPremiumOk", "click btClose", "wait 1", "show",
+			"click btHighScore", "click btArcade", "wait 1", "show", "key escape", "wait 1", "key escape");
+		Has(s[1], "PremiumPopup(Clone): title=No ads", "no_ads: the market answered unpaid");
+		Lacks(s[2], "PremiumPopup");
+		Has(s[2], "PlayGameServices: authenticate", "PlayGameServices: showLeaderboard");
+		Has(s[3], "World1: worldName=World 1", "Application.Quit");
 	}
 
 	[Fact]
 	public void Job03_OptionsToggleAndKeepSettings() {
 		string prefs = Support.NewPrefs();
-		string[] s = Shows(Support.PlayOn(prefs, "wait 1.5", "click btOptions", "wait 1", "click btMusic", "click btSound", "show",
-			"click btCredits", "wait 1", "show", "click btClose", "wait 1", "click btRestore"));
-		Assert.Contains("btMusic: label=Music: off", s[1]);
-		Assert.Contains("btSound: label=Sound: off", s[1]);
-		Assert.Contains("music: menu (stopped)  sound volume: 0", s[1]);
-		Assert.Contains("CreditPopup(Clone): title=Credits", s[2]);
-		Assert.Contains("Soomla: restore transactions", s[2]);
+		string[] s = RunOn(prefs, "wait 1.5", "click btOptions", "wait 1", "click btMusic", "click btSound", "show",
+			"click btCredits", "wait 1", "show", "click btClose", "wait 1", "click btRestore");
+		Has(s[1], "btMusic: label=Music: off", "btSound: label=Sound: off", "music: menu (stopped)  sound volume: 0");
+		Has(s[2], "CreditPopup(Clone): title=Credits", "Soomla: restore transactions");
 		string next = Support.PlayOn(prefs, "wait 1.5", "click btOptions", "wait 1", "show");
-		Assert.Contains("btMusic: label=Music: off", next);
-		Assert.Contains("music: menu (stopped)  sound volume: 0", next);
+		Has(next, "btMusic: label=Music: off", "music: menu (stopped)  sound volume: 0");
 	}
 
 	[Fact]
 	public void Job04_HudButtons() {
-		string[] s = Shows(Play(Worlds, "click btAchievements", "wait 1", "show", "click btBack", "wait 1", "click btCusto", "wait 1", "show",
-			"key escape", "wait 1", "click btShop", "wait 1", "show"));
-		Assert.Contains("topFolder: gold=0, ticket=0, numberOfPlatinumMedals=0/80, scoreTotal=0", s[1]);
-		Assert.Contains("Achievement(Clone) x20", s[1]);
-		Assert.Contains("pageNumber=1/4", s[2]);
-		Assert.Contains("World1: worldName", s[3]);
-		Assert.Contains("popup: PopupShop(Clone)", s[3]);
+		string[] s = Run(Worlds, "click btAchievements", "wait 1", "show", "click btBack", "wait 1", "click btCusto", "wait 1", "show",
+			"key escape", "wait 1", "click btShop", "wait 1", "show");
+		Has(s[1], "topFolder: gold=0, ticket=0, numberOfPlatinumMedals=0/80, scoreTotal=0", "Achievement(Clone) x20");
+		Has(s[2], "pageNumber=1/4");
+		Has(s[3], "World1: worldName", "popup: PopupShop(Clone)");
 	}
 
 	[Fact]
 	public void Job05_ShopAnswersUnpaid() {
-		string[] s = Shows(Play(Title, "click btOptions", "wait 1", "click btShop", "wait 1", "click btCoins1", "click btRemoveAds",
-			"click btTapJoy", "click btClose", "wait 1", "show"));
-		Assert.Contains("coins1: the market answered unpaid", s[0]);
-		Assert.Contains("no_ads: the market answered unpaid", s[0]);
-		Assert.Contains("Tapjoy: ShowOffers", s[0]);
-		Assert.DoesNotContain("PopupShop", s[1]);
-		Assert.Contains("gold: 0  tickets: 0", s[1]);
+		string[] s = Run(Title, "click btOptions", "wait 1", "click btShop", "wait 1", "click btCoins1", "click btRemoveAds",
+			"click btTapJoy", "click btClose", "wait 1", "show");
+		Has(s[0], "coins1: the market answered unpaid", "no_ads: the market answered unpaid", "Tapjoy: ShowOffers");
+		Lacks(s[1], "PopupShop");
+		Has(s[1], "gold: 0  tickets: 0");
 	}
 
 	[Fact]
@@ -90,7 +87,7 @@ public class JobTests {
 		Assert.Equal(tickets + 10, player.getTicket());
 		string log = Support.Capture(() => handler.onMarketPurchase(GoGoblinsAssets.NO_ADDS));
 		Assert.Equal(gold + 200, player.getGold());
-		Assert.Contains("MoPub: destroyBanner", log);
+		Has(log, "MoPub: destroyBanner");
 	}
 
 	[Fact]
@@ -98,89 +95,177 @@ public class JobTests {
 		int gold = PlayerInfo.Instance.getGold();
 		string log = Support.Capture(() => new GameObject("StoreManager").AddComponent<StoreManager>().HandleTapPointsEarned(50));
 		Assert.Equal(gold + 50, PlayerInfo.Instance.getGold());
-		Assert.Contains("Tapjoy: ShowDefaultEarnedCurrencyAlert", log);
+		Has(log, "Tapjoy: ShowDefaultEarnedCurrencyAlert");
 	}
 
 	[Fact]
 	public void Job07_WorldSelection() {
-		string[] s = Shows(Play(Title, "click btArcade", "wait 1", "show", "click btOk", "wait 1", "drag -150 320 480", "wait 1", "show",
+		string[] s = Run(Title, "click btArcade", "wait 1", "show", "click btOk", "wait 1", "drag -150 320 480", "wait 1", "show",
 			"click World2", "wait 1", "show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1",
-			"click World1", "wait 1", "show"));
-		Assert.Contains("popup: TutorialPopup(Clone)", s[1]);
-		Assert.DoesNotContain("World3:", s[1]);
-		Assert.Contains("World3:", s[2]);
-		Assert.Contains("BuyWorldPopup(Clone): title=New world, description=Unlock this world / for gold?, price=500", s[3]);
-		Assert.Contains("message=You need more gold!", s[4]);
-		Assert.Contains("popup: PopupShop(Clone)", s[4]);
-		Assert.Contains("Level(Clone): label=1", s[5]);
+			"click World1", "wait 1", "show");
+		Has(s[1], "popup: TutorialPopup(Clone)");
+		Lacks(s[1], "World3:");
+		Has(s[2], "World3:");
+		Has(s[3], "BuyWorldPopup(Clone): title=New world, description=Unlock this world / for gold?, price=500");
+		Has(s[4], "message=You need more gold!", "popup: PopupShop(Clone)");
+		Has(s[5], "Level(Clone): label=1");
+		// Five wins of World1Level1 give 525 gold: World2 is bought for 500 and opens.
+		s = Run(Title, WinLevel1, Times(4, Cmds("click btRetry", Win)),
+			"click btMenu", "wait 1.5", "click btBack", "wait 1", "click ButtonNext", "wait 1", "click World2", "wait 1", "click btOk", "wait 3", "show",
+			"click World2", "wait 1.5", "show");
+		Has(s[1], "topFolder: gold=25,");
+		Lacks(s[1], "price=500");
+		Has(s[2], "Level(Clone) x20");
 	}
 
 	[Fact]
 	public void Job08_LevelSelection() {
-		string[] s = Shows(Play(Worlds, "click World1", "wait 1", "show", "click Level 2", "wait 1", "show", "click Level 1", "wait 1", "show"));
-		Assert.Contains("label=2, lockSprite=locked", s[1]);
-		Assert.DoesNotContain("label=1, lockSprite", s[1]);
-		Assert.Contains("scene: TitleScene", s[2]);
-		Assert.Contains("scene: World1Level1", s[3]);
+		string[] s = Run(Worlds, "click World1", "wait 1", "show", "click Level 2", "wait 1", "show", "click Level 1", "wait 1", "show");
+		Has(s[1], "label=2, lockSprite=locked");
+		Lacks(s[1], "label=1, lockSprite");
+		Has(s[2], "scene: TitleScene");
+		Has(s[3], "scene: World1Level1");
 	}
 
 	[Fact]
-	public void Job14_AchievementsScreen() {
-		string[] s = Shows(Play(Worlds, "click btAchievements", "wait 1", "click Achievement 5", "wait 1", "show", "click btClose", "wait 1", "show"));
-		Assert.Contains("Achievement(Clone) x20", s[1]);
-		Assert.Contains("PopupAchievement(Clone): title=Famous goblins", s[1]);
-		Assert.Contains("currentValue=0/3", s[1]);
-		Assert.DoesNotContain("PopupAchievement", s[2]);
+	public void Job09_PlayFruitLevel() {
+		string[] s = Run(Title, "load World1Level1", "wait 1", "show", "wait 2.5", "press Propulsor", "wait 1", "release", "wait 0.5", "show",
+			"wait 3.5", Times(3, Launch), "wait 4", "show", "click btNext", "wait 1", "show");
+		Has(s[1], "popupObjective(Clone): levelNumber=Level 1-1");
+		Has(s[2], "is launched!", "All the coins!", "juiceValueText=1", "numberOfGoblinsText=3", "gold: 1 ");
+		Has(s[3], "popupWin(Clone): titleLevel=level complete", "newHighScore=new highscore!, gold=+100, ticketFont=+1 ticket");
+		Has(s[4], "scene: World1Level2");
 	}
 
 	[Fact]
-	public void Job15_HatsPagesAndBuying() {
-		string[] s = Shows(Play(Worlds, "click btCusto", "wait 1", "click btNext", "wait 1", "show", "click btPrev", "wait 1",
-			"click HatMenu 1", "wait 1", "show", "click btOk", "wait 1", "show"));
-		Assert.Contains("pageNumber=2/4", s[1]);
-		Assert.Contains("BuyHatPopup(Clone): title=New hat", s[2]);
-		Assert.Contains("pageNumber=1/4", s[2]);
-		Assert.Contains("message=You need more tickets!", s[3]);
+	public void Job10_GameOverAndContinues() {
+		// With the 121 gold of a won level, World1Level18 (two goblins) gets one more for 30, then the game-over popup.
+		string[] s = Run(Title, WinLevel1, "load World1Level18", "wait 3.5", "click btAddGoblin", "wait 0.5", "show", Times(3, Launch), "wait 2",
+			"show", "click btAddGoblinGameOver", "wait 1", "show", Launch, "wait 2", "click btAddSuperGoblin", "wait 1", "show",
+			"load World1Level20", "wait 3.5", Times(5, Launch), "wait 2", "show", "click btNoThanks", "wait 1.5", "show");	// its lemon is out of reach
+		Has(s[1], "numberOfGoblinsText=2", "gold: 91 ");
+		Has(s[2], "popupGameOver(Clone): gameOverTitle=game over");
+		Has(s[3], "gold: 62 ");
+		Lacks(s[3], "popupGameOver");
+		Has(s[4], "popup: popupGameOver(Clone)", "popup: ShopScene(Clone)");	// 62 gold is short of a super goblin's 100
+		Has(s[5], "juiceValueText=25", "popupAddGoblin(Clone)");
+		Has(s[6], "popupWin(Clone): titleLevel=level complete");
+	}
+
+	[Fact]
+	public void Job11_PauseAndResume() {
+		string[] s = Run(Title, "load World1Level1", "wait 3.5", "press Propulsor", "wait 1", "release", "click btPause", "show", "wait 3", "show",
+			"click btPause", "wait 3", "show");
+		Has(s[1], "popupPause(Clone): pauseTitle=pause, tips=", "is launched!");
+		Assert.Equal(s[1].Split('>')[0], s[2].Split('>')[0]);	// nothing moves while paused
+		Lacks(s[3], "popupPause", "is launched!");
+	}
+
+	[Fact]
+	public void Job12_BonusesAndLevelElements() {
+		// The first launch in levels of the player's table (its letter levels 2, 5, 8, 11, 14, 17, 20 give TUESDAY).
+		int[] levels = { 2, 3, 4, 5, 6, 7, 8, 11, 14, 17, 20 };
+		string[] s = Run(Title, levels.SelectMany(n => Cmds("load World1Level" + n, "wait 3.5", "press Propulsor", "wait 1", "release", "wait 1", "show")).ToArray(),
+			"load TitleScene", "wait 1.5", "click btArcade", "wait 1", "show", "click btOk", "wait 1", "click tuesdayButton1", "wait 1", "show");
+		Has(s[1], "1 up!", "numberOfGoblinsText=4", "New letter!");
+		Has(s[2], "Super goblin!", "music: super (playing)");
+		Has(s[3], "Clones!", "goblin(Clone) x4");
+		Has(s[4], "Fly!");
+		Has(s[5], "Rebound!");
+		Has(s[6], "+100");	// the fruits stand above the exit portal
+		Lacks(s[9], "Mine");	// blown up
+		Assert.Matches("Phew!|Close one!|Ouf!", s[10]);	// out of the freeze zone
+		Has(s[12], "letterT=T, letterU=U, letterE=E, letterS=S, letterD=D, letterA=A, letterY=Y", "tuesdayButton1");
+		Has(s[13], "scene: TuesdayLevel1");
+	}
+
+	[Fact]
+	public void Job13_PainLevel() {
+		string[] s = Run(Title, "load TuesdayLevel1", "wait 3.5", "press Propulsor", "wait 1", "release", "wait 2", "show", "wait 5", "show");
+		Lacks(s[1], "juiceValueText", "scoreValueText=0,");
+		Assert.Matches("damageTxt\\(Clone\\)=\\d+", s[1]);
+		Has(s[2], "popupEndPain(Clone): titleLevel=end of pain", "newHighScore=new highscore!");
+	}
+
+	[Fact]
+	public void Job14_Achievements() {
+		// A Tuesday level reaches the challenge achievement: its message, 50 gold and a ticket.
+		string[] s = Run(Title, "load TuesdayLevel1", "wait 1", "show", "load TitleScene", "wait 1.5", "load AchievementsScene", "wait 1",
+			"click Achievement 1", "wait 1", "show", "click btClose", "wait 1", "show");
+		Has(s[1], "achievementMessage(Clone): achievementName=Challenge, goldText=50", "gold: 50  tickets: 1");
+		Has(s[2], "Achievement(Clone) x20", "PopupAchievement(Clone): title=Challenge", "currentValue=1/1");
+		Lacks(s[3], "PopupAchievement");
+	}
+
+	[Fact]
+	public void Job15_Hats() {
+		string[] s = Run(Worlds, "click btCusto", "wait 1", "click btNext", "wait 1", "show", "click btPrev", "wait 1",
+			"click HatMenu 1", "wait 1", "show", "click btOk", "wait 1", "show");
+		Has(s[1], "pageNumber=2/4");
+		Has(s[2], "BuyHatPopup(Clone): title=New hat", "pageNumber=1/4");
+		Has(s[3], "message=You need more tickets!");
+		// A won level gives tickets: one buys the second hat, equipped at once; launched goblins wear it.
+		s = Run(Title, WinLevel1, "click btMenu", "wait 1.5", "click btCusto", "wait 1", "click HatMenu 2", "wait 1", "click btOk", "wait 1",
+			"show", "load World1Level1", "wait 1", "show");
+		Has(s[1], "hatEquiped=1", "HatMenu(Clone): label=Equipped", "gold: 121  tickets: 1");
+		Has(s[2], "goblins' hats: hat_00_01");
 	}
 
 	[Fact]
 	public void Job16_ThemeSelection() {
-		string[] s = Shows(Play(Title, "load ThemeSelectionScene", "wait 1.5", "show", "click ButtonNext", "wait 1", "click Theme2", "wait 1", "show",
-			"click btOk", "wait 1", "show"));
-		Assert.Contains("titleTheme=Pirates", s[1]);
-		Assert.Contains("goblins' hats: hat_00_00, hat_00_01, hat_00_02, hat_00_03, hat_00_04", s[1]);
-		Assert.Contains("titleTheme=Knights", s[2]);
-		Assert.Contains("BuyThemePopup(Clone): title=New hat, description=Unlock it / for a ticket?, price=200", s[2]);
-		Assert.Contains("message=You need more gold!", s[3]);
-		Assert.Contains("popup: PopupShop(Clone)", s[3]);
+		string[] s = Run(Title, WinLevel1, "load ThemeSelectionScene", "wait 1.5", "show", "click ButtonNext", "wait 1", "click Theme2", "wait 1",
+			"show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1", "click Theme1", "wait 1", "click btOk", "wait 1.5", "show");
+		Has(s[1], "titleTheme=Pirates", "goblins' hats: hat_00_00, hat_00_01, hat_00_02, hat_00_03, hat_00_04");
+		Has(s[2], "titleTheme=Knights", "BuyThemePopup(Clone): title=New hat, description=Unlock it / for a ticket?, price=200");
+		Has(s[3], "message=You need more gold!", "popup: PopupShop(Clone)");
+		Has(s[4], "topFolder: gold=21,");	// Theme1 bought for 100 of the 121 gold the win gave
+		Lacks(s[4], "priceSprite=100");
 	}
 
 	[Fact]
 	public void Job17_MoreGames() {
-		string o = Play(Title, "click btMoreGames", "wait 1", "click btPuzzleForge", "click btHungryCat", "click btGoblinsRush");
-		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.calralor.puzzleforge", o);
-		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.calralor.hungrycat", o);
-		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.goblinsrush", o);
+		string o = Run(Title, "click btMoreGames", "wait 1", "click btPuzzleForge", "click btHungryCat", "click btGoblinsRush")[0];
+		foreach (string id in new[] { "calralor.puzzleforge", "calralor.hungrycat", "example.goblinsrush" })
+			Has(o, "OpenURL https://play.google.com/store/apps/details?id=com." + id);
 	}
 
 	[Fact]
 	public void Job18_HighScores() {
 		string prefs = Support.NewPrefs();	// the Scoreoid stand-in keeps its players beside the prefs file: 15 are there
 		File.WriteAllLines(prefs + ".scoreoid", Enumerable.Range(1, 15).Select(i => "p" + i + "\t" + i * 100));
-		string[] s = Shows(Support.PlayOn(prefs, "wait 1.5", "load HighScoreScene", "wait 1", "type p3", "wait 1", "show", "type Bob", "wait 1", "show",
-			"click btNext", "wait 1", "show", "click btTop10", "wait 1", "click btMe", "wait 1", "show"));
-		Assert.Contains("message=Username already taken", s[1]);
-		Assert.Contains("NamePopup(Clone): title=Enter your name", s[1]);
-		Assert.Contains("rankValue=16, totalRankValue=16, leagueName=Gold League", s[2]);
-		Assert.Contains("HighScoreLine0: rankValue=1, nameValue=p15, scoreValue=1500", s[2]);
-		Assert.Contains("HighScoreLine9: rankValue=16, nameValue=Bob, scoreValue=0", s[3]);
-		Assert.Contains("HighScoreLine5: rankValue=16, nameValue=Bob", s[4]);
+		string[] s = RunOn(prefs, "wait 1.5", "load HighScoreScene", "wait 1", "type p3", "wait 1", "show", "type Bob", "wait 1", "show",
+			"click btNext", "wait 1", "show", "click btTop10", "wait 1", "click btMe", "wait 1", "show");
+		Has(s[1], "message=Username already taken", "NamePopup(Clone): title=Enter your name");
+		Has(s[2], "rankValue=16, totalRankValue=16, leagueName=Gold League", "HighScoreLine0: rankValue=1, nameValue=p15, scoreValue=1500");
+		Has(s[3], "HighScoreLine9: rankValue=16, nameValue=Bob, scoreValue=0");
+		Has(s[4], "HighScoreLine5: rankValue=16, nameValue=Bob");
+		s = RunOn(prefs, Title, WinLevel1, "load TitleScene", "wait 1.5", "load HighScoreScene", "wait 1", "show");	// a higher total is uploaded
+		Has(s[0] + s[1], "The score has been saved", "HighScoreLine0: rankValue=1, nameValue=Bob, scoreValue=12340");
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);	// a port nobody listens on: the stand-in stopped
 		probe.Start();
 		string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		string o = Support.PlayAt(closed, Support.NewPrefs(), "wait 1.5", "load HighScoreScene", "wait 1", "type Bob", "wait 1", "show");
-		Assert.Contains("NamePopup(Clone): title=Error, description=Connection refused", o);
+		Has(o, "NamePopup(Clone): title=Error, description=Connection refused");
+	}
+
+	[Fact]
+	public void Job19_ProgressKeptAcrossRuns() {
+		string prefs = Support.NewPrefs();
+		Support.PlayOn(prefs, Cmds(Title, WinLevel1, "click btMenu", "wait 1.5", "click btCusto", "wait 1", "click HatMenu 2", "wait 1", "click btOk", "wait 1"));
+		string[] s = RunOn(prefs, Title, "click btArcade", "wait 1", "show", "click btAchievements", "wait 1", "click Achievement 13",
+			"wait 1", "show", "click btClose", "wait 1", "click btBack", "wait 1", "click World1", "wait 1", "show", "click btCusto", "wait 1", "show");
+		Has(s[1], "topFolder: gold=121, ticket=1, numberOfPlatinumMedals=1/80, scoreTotal=12340", "platinumMedal=1, score=12340");
+		Has(s[2], "title=I like gold, description=Win a platinum medal., currentValue=1/1");
+		Lacks(s[3], "label=2, lockSprite");
+		Has(s[4], "hatEquiped=1");
+	}
+
+	[Fact]
+	public void Job20_InterstitialEveryThirdLevel() {
+		string[] s = Run(Title, WinLevel1, "show", "click btRetry", Win, "show", "click btRetry", Win, "show");
+		Assert.DoesNotContain("showInterstitial", s[0] + s[1]);
+		Has(s[2], "ChartBoost: showInterstitial");
 	}
 
 	[Fact]
@@ -196,13 +281,12 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job22_MessagesOneAtATime() {
-		string prefs = Support.NewPrefs();
-		File.WriteAllLines(prefs + ".scoreoid", new[] { "p1\t100", "p2\t200" });
-		string[] s = Shows(Support.PlayOn(prefs, "wait 1.5", "load HighScoreScene", "wait 1", "type p1", "type p2", "wait 0.5", "show",
-			"wait 2.5", "show", "wait 2.5", "show"));
-		Assert.Single(s[1].Split("message=Username already taken").Skip(1));
-		Assert.Single(s[2].Split("message=Username already taken").Skip(1));
-		Assert.DoesNotContain("message=", s[3]);
+	public void Job22_MessagesQueuedAndWorldOver() {
+		// World1Level20 first finished: the world-over message with 2 tickets, then the achievement message queued behind it.
+		string[] s = Run(Title, "load World1Level20", "wait 3.5", Times(5, Launch), "wait 2", "click btNoThanks", "wait 1.5", "show", "wait 1", "show");
+		Has(s[1], "worldOverMessage(Clone): message=world complete! +2 tickets", "tickets: 3");
+		Lacks(s[1], "achievementMessage");
+		Has(s[2], "achievementMessage(Clone)");
+		Lacks(s[2], "worldOverMessage");
 	}
 }
