@@ -1,6 +1,7 @@
 // Stands in for the Unity editor's scene authoring: small helpers the player's scene builders use to make
 // objects, placeholder sprites and texts, colliders, buttons and prefabs in code.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Build {
@@ -14,10 +15,10 @@ public static class Build {
 		return go;
 	}
 
-	// A blank placeholder sprite whose atlas holds the given sprite names (at least one), showing index 0.
+	// A blank placeholder sprite whose atlas holds the given sprite names (none: the object's name), showing index 0.
 	public static exSprite Sprite(GameObject go, float w, float h, params string[] spriteNames) {
 		List<string> names = new List<string>(spriteNames ?? new string[0]);
-		if(names.Count == 0) names.Add("blank");
+		if(names.Count == 0) names.Add(go.name);
 		exAtlas atlas = new exAtlas();
 		atlas.name = go.name + "_atlas";
 		atlas.names = names.ToArray();
@@ -30,10 +31,22 @@ public static class Build {
 		return s;
 	}
 
+	// An object with a placeholder sprite.
+	public static exSprite Pic(string name, Transform parent, float x, float y, float z, float w, float h, params string[] names) {
+		return Sprite(Obj(name, parent, x, y, z), w, h, names);
+	}
+
 	// A text object at a world position.
 	public static exSpriteFont Text(string name, Transform parent, float x, float y, float z, string text) {
 		exSpriteFont f = Obj(name, parent, x, y, z).AddComponent<exSpriteFont>();
 		f.text = text;
+		return f;
+	}
+
+	// A text whose authored content is a language key (MultiLangText translates it at Start).
+	public static exSpriteFont Key(string name, Transform parent, float x, float y, float z, string key) {
+		exSpriteFont f = Text(name, parent, x, y, z, key);
+		f.gameObject.AddComponent<MultiLangText>();
 		return f;
 	}
 
@@ -51,17 +64,41 @@ public static class Build {
 		return c;
 	}
 
-	// A tappable button: tag "button", a sprite, a box collider and the component T.
-	public static T Button<T>(string name, Transform parent, float x, float y, float z, float w = 100, float h = 50) where T : global::Button {
+	// A tappable button: tag "button", a sprite, a trigger box (taps hit triggers; goblins fly through them), the
+	// component T and a "label" child showing text, or with text null the name as a language key.
+	public static T Btn<T>(string name, Transform parent, float x, float y, float z = 0, float w = 200, float h = 60, string text = null) where T : global::Button {
 		GameObject go = Obj(name, parent, x, y, z, "button");
 		Sprite(go, w, h, name);
-		Box(go, w, h);
-		return go.AddComponent<T>();
+		Box(go, w, h, true);
+		T b = go.AddComponent<T>();
+		b.label = text == null ? Key("label", b.transform, x, y, z - 1, name) : Text("label", b.transform, x, y, z - 1, text);
+		return b;
+	}
+
+	public static global::Button Btn(string name, Transform parent, float x, float y, float z = 0, float w = 200, float h = 60, string text = null) {
+		return Btn<global::Button>(name, parent, x, y, z, w, h, text);
+	}
+
+	public static ParticleSystem Particle(string name, Transform parent, float x, float y, float z) {
+		return Obj(name, parent, x, y, z).AddComponent<ParticleSystem>();
+	}
+
+	// 0.5 s clips (idle and default ones loop), the first being the default.
+	public static exSpriteAnimation Anim(GameObject go, params string[] clips) {
+		exSpriteAnimation a = go.AddComponent<exSpriteAnimation>();
+		a.animations = clips.Select(c => new exSpriteAnimClip { name = c, length = 0.5f, loop = c.StartsWith("idle") || c.StartsWith("default") }).ToArray();
+		a.defaultAnimation = a.animations.FirstOrDefault();
+		return a;
 	}
 
 	// Takes root (and its children) out of the scene so it only serves as an Instantiate original.
 	public static GameObject Prefab(GameObject root) {
 		Host.MakePrefab(root);
 		return root;
+	}
+
+	public static T Prefab<T>(T c) where T : Component {
+		Host.MakePrefab(c.gameObject);
+		return c;
 	}
 }

@@ -116,7 +116,7 @@ public static class LevelElements {
 		Build.Ball(b, 25, true);
 		LetterCollectible l = b.AddComponent<LetterCollectible>();
 		l.letter = letter;
-		l.particle = Levels.Particle("letterParticle", b.transform, x, y, -1);
+		l.particle = Build.Particle("letterParticle", b.transform, x, y, -1);
 	}
 
 	static void Portals() {
@@ -160,7 +160,7 @@ public static class LevelElements {
 		Interactive(gate, -220, false);
 		GameObject button = Obj("SwitchButton", -230, -330, null, 80, 60);
 		Build.Box(button, 80, 60, true);
-		Levels.Anim(button, "ButtonSwitchAnimation");
+		Build.Anim(button, "ButtonSwitchAnimation");
 		SwitchButton sb = button.AddComponent<SwitchButton>();
 		sb.targets = new Transform[] { gate.transform };
 	}
@@ -169,7 +169,7 @@ public static class LevelElements {
 	static void SwitchObj(float x, float y) {
 		GameObject s = Obj("SwitchObject", x, y, null, 100, 20);
 		Build.Box(s, 100, 20);
-		Levels.Anim(s, "SwitchAnimation");
+		Build.Anim(s, "SwitchAnimation");
 		Interactive(s, -200, false);
 		s.AddComponent<SwitchObject>().targets = new Transform[] { s.transform };
 	}
@@ -198,8 +198,7 @@ public static class LevelElements {
 
 	static void Door(float x, float y) {
 		GameObject d = Obj("ExitDoor", x, y, null, 80, 100);
-		exSpriteAnimation anim = Levels.Anim(d, "doorOpenAnimation");
-		anim.defaultAnimation = anim.animations[0];
+		Build.Anim(d, "doorOpenAnimation");
 		Tween(d, "catchGoblin", "PunchScale", "amount", new Vector3(0.3f, 0.3f, 0), "time", 0.5f);
 		ExitDoor door = d.AddComponent<ExitDoor>();
 		door.isActivated = false;
