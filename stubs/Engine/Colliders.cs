@@ -77,20 +77,16 @@ namespace UnityEngine
 		public Vector3 normal;
 	}
 
-	// What OnCollisionEnter/Exit receive: the other collider, its body, the contact and own velocity minus the other's.
+	// What OnCollisionEnter/Exit receive: the other collider, the contact and own velocity minus the other's.
 	public class Collision
 	{
 		public Collider collider { get; private set; }
-		public Rigidbody rigidbody { get; private set; }
 		public ContactPoint[] contacts { get; private set; }
 		public Vector3 relativeVelocity { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 
 		internal Collision(Collider other, Vector3 point, Vector3 normal, Vector3 relative)
 		{
 			collider = other;
-			rigidbody = other.AttachedBody();
 			contacts = new ContactPoint[] { new ContactPoint { point = point, normal = normal } };
 			relativeVelocity = relative;
 		}
@@ -99,8 +95,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 

@@ -95,8 +95,6 @@ namespace UnityEngine
 				if (d < 0 || d > distance || d >= best || !s.Contains(ray.origin.x, ray.origin.y)) continue;
 				best = d;
 				hitInfo.collider = c;
-				hitInfo.distance = d;
-				hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, s.z);
 			}
 			return hitInfo.collider != null;
 		}
