@@ -318,10 +318,7 @@ public class Game : MonoBehaviour {
 
     private void displayShop()
 {
-        currentPopup = (Transform)Instantiate(gameObject.GetComponent<CameraAdapter>().popupShop, new Vector3(0, 0, -50), Quaternion.identity);
-
-        //Lock Launcher
-        canInteract = false;
+        Instantiate(gameObject.GetComponent<CameraAdapter>().popupShop, new Vector3(0, 0, -50), Quaternion.identity);
     }
 
     private void hideCurrentPopup()
@@ -567,7 +564,7 @@ public class Game : MonoBehaviour {
             {
                 currentPopup = (Transform)Instantiate(popupEndPain, new Vector3(0, 300, -30), Quaternion.identity);
             }
-			if(PlayerInfo.Instance.getCurrentBestScore() <= 0 && PlayerInfo.Instance.getCurrentLevelId()%20 == 0)
+			if(PlayerInfo.Instance.getCurrentBestScore() <= 0 && PlayerInfo.Instance.getCurrentLevelId()%20 == 0 && PlayerInfo.Instance.currentTuesdayLevel <= 0)
 			{
 				Camera.mainCamera.GetComponent<CameraAdapter>().createNewWorldOverMessage(PlayerInfo.Instance.currentWorld);
                 PlayerInfo.Instance.addTicket(2);	

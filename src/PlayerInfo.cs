@@ -371,7 +371,7 @@ public class PlayerInfo {
 				total += scoreByLevels[i];
 			}
 		}
-		for(int i = 0; i < 4; i++){
+		for(int i = pWorld-1; i < pWorld; i++){
 			if(scoreByTuesdayLevels[i] > 0){
 				total += scoreByTuesdayLevels[i];
 			}

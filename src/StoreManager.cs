@@ -19,6 +19,7 @@ public class StoreManager : MonoBehaviour {
 
 	void Start(){
 		soomla.StoreController.Initialize(new soomla.gogoblins.GoGoblinsAssets());
+		soomla.gogoblins.LocalStoreInfo.Init();
 
 		// Start our event handler
 		handler = new soomla.gogoblins.StoreEventHandler();

@@ -108,6 +108,7 @@ public class ThemeSelectionScene : MonoBehaviour {
 					carroussel.gotoNext();
 					xTouchInit=Input.mousePosition.x;
 				}
+				titleTheme.text = carroussel.getCurrentElement().GetComponent<Themes>().getName();
 			}
 		}
 	}
@@ -174,7 +175,7 @@ public class ThemeSelectionScene : MonoBehaviour {
 		changeButtonSelection();
 		for (int i=0;i<goblins.Length;i++)
 		{
-			goblins[i].changeHat(i);
+			goblins[i].changeHat(carroussel.getCurrentElementIndex()*5+i);
 		}
 	}
 }

@@ -72,10 +72,13 @@ public class JobTests {
 	[Fact]
 	public void Job05_ShopAnswersUnpaid() {
 		string[] s = Run(Title, "click btOptions", "wait 1", "click btShop", "wait 1", "click btCoins1", "click btRemoveAds",
-			"click btTapJoy", "click btClose", "wait 1", "show");
+			"click btTapJoy", "click btClose", "wait 1", "show", "load World1Level1", "wait 3.5", "click btShop", "wait 1",
+			"click btClose", "wait 1", Launch, "show");	// the shop in play, then a launch
 		Has(s[0], "coins1: the market answered unpaid", "no_ads: the market answered unpaid", "Tapjoy: ShowOffers");
 		Lacks(s[1], "PopupShop");
-		Has(s[1], "gold: 0  tickets: 0");
+		Has(s[1], "gold: 0  tickets: 0", "[SHOP] Display", "[SHOP] Close");
+		Has(s[2], "numberOfGoblinsText=3");
+		Lacks(string.Concat(s), "Error:");
 	}
 
 	[Fact]
@@ -142,14 +145,19 @@ public class JobTests {
 		// With the 121 gold of a won level, World1Level18 (two goblins) gets one more for 30, then the game-over popup.
 		string[] s = Run(Title, WinLevel1, "load World1Level18", "wait 3.5", "click btAddGoblin", "wait 0.5", "show", Times(3, Launch), "wait 2",
 			"show", "click btAddGoblinGameOver", "wait 1", "show", Launch, "wait 2", "click btAddSuperGoblin", "wait 1", "show",
-			"load World1Level20", "wait 3.5", Times(5, Launch), "wait 2", "show", "click btNoThanks", "wait 1.5", "show");	// its lemon is out of reach
+			"click btClose", "wait 1", "show", "click btAddGoblinGameOver", "wait 1", "show", "load World1Level20", "wait 3.5", Times(5, Launch), "wait 2", "show", "click btNoThanks", "wait 1.5", "show");	// its lemon is out of reach
 		Has(s[1], "numberOfGoblinsText=2", "gold: 91 ");
 		Has(s[2], "popupGameOver(Clone): gameOverTitle=game over");
 		Has(s[3], "gold: 62 ");
 		Lacks(s[3], "popupGameOver");
 		Has(s[4], "popup: popupGameOver(Clone)", "popup: ShopScene(Clone)");	// 62 gold is short of a super goblin's 100
-		Has(s[5], "juiceValueText=25", "popupAddGoblin(Clone)");
-		Has(s[6], "popupWin(Clone): titleLevel=level complete");
+		Has(s[5], "popup: popupGameOver(Clone)");	// the shop closed, the game-over popup stays
+		Lacks(s[5], "ShopScene");
+		Has(s[6], "gold: 32 ");
+		Lacks(s[6], "popupGameOver");
+		Has(s[7], "juiceValueText=25", "popupAddGoblin(Clone)");
+		Has(s[8], "popupWin(Clone): titleLevel=level complete");
+		Lacks(string.Concat(s), "Error:");
 	}
 
 	[Fact]
@@ -213,13 +221,16 @@ public class JobTests {
 
 	[Fact]
 	public void Job16_ThemeSelection() {
-		string[] s = Run(Title, WinLevel1, "load ThemeSelectionScene", "wait 1.5", "show", "click ButtonNext", "wait 1", "click Theme2", "wait 1",
-			"show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1", "click Theme1", "wait 1", "click btOk", "wait 1.5", "show");
-		Has(s[1], "titleTheme=Pirates", "goblins' hats: hat_00_00, hat_00_01, hat_00_02, hat_00_03, hat_00_04");
-		Has(s[2], "titleTheme=Knights", "BuyThemePopup(Clone): title=New hat, description=Unlock it / for a ticket?, price=200");
-		Has(s[3], "message=You need more gold!", "popup: PopupShop(Clone)");
-		Has(s[4], "topFolder: gold=21,");	// Theme1 bought for 100 of the 121 gold the win gave
-		Lacks(s[4], "priceSprite=100");
+		string[] s = Run(Title, WinLevel1, "load ThemeSelectionScene", "wait 1.5", "show", "drag -60 320 700", "wait 1", "show", "click Theme2", "wait 1",
+			"show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1", "click Theme1", "wait 1", "click btOk", "wait 1.5", "show",
+			"click ButtonPrev", "wait 1", "click Theme0", "wait 1", "click btOk", "wait 1.5", "show");
+		Has(s[1], "titleTheme=Pirates", "goblins' hats: hat_01_00, hat_01_01, hat_01_02, hat_01_03, hat_01_04");	// PlayerInfo.currentHatTheme
+		Has(s[2], "titleTheme=Knights");	// swiped
+		Has(s[3], "BuyThemePopup(Clone): title=New hat, description=Unlock it / for a ticket?, price=200");
+		Has(s[4], "message=You need more gold!", "popup: PopupShop(Clone)");
+		Has(s[5], "topFolder: gold=21,");	// Theme1 bought for 100 of the 121 gold the win gave
+		Lacks(s[5], "priceSprite=100");
+		Has(s[6], "titleTheme=Classic", "goblins' hats: hat_00_00, hat_00_01, hat_00_02, hat_00_03, hat_00_04");	// Theme0 bought for 0
 	}
 
 	[Fact]
@@ -259,6 +270,11 @@ public class JobTests {
 		Has(s[2], "title=I like gold, description=Win a platinum medal., currentValue=1/1");
 		Lacks(s[3], "label=2, lockSprite");
 		Has(s[4], "hatEquiped=1");
+		// An achievement reached in a level, then quit there: its value is kept, so the next run doesn't pay it again.
+		Support.PlayOn(prefs, Cmds(Title, "load TuesdayLevel1", "wait 1"));
+		string o = Support.PlayOn(prefs, Cmds(Title, "load TuesdayLevel1", "wait 1", "show"));
+		Has(o, "gold: 171  tickets: 2");
+		Lacks(o, "achievementMessage");
 	}
 
 	[Fact]
@@ -270,8 +286,12 @@ public class JobTests {
 
 	[Fact]
 	public void Job21_StoreCatalogue() {
-		StoreController.Initialize(new GoGoblinsAssets());
-		LocalStoreInfo.Init();
+		LocalStoreInfo.VirtualCurrencyPacks = null;
+		LocalStoreInfo.NonConsumableItems = null;
+		LocalStoreInfo.VirtualCurrencies = null;
+		Menus.Register();
+		Application.LoadLevel("SplashScene");	// the program's start: StoreManager.Start
+		Host.Run(0.1f);
 		Assert.Contains(GoGoblinsAssets.GOLD_PACK_3, LocalStoreInfo.VirtualCurrencyPacks);
 		Assert.Contains(GoGoblinsAssets.NO_ADDS, LocalStoreInfo.NonConsumableItems);
 		Assert.Contains(GoGoblinsAssets.GOLD_CURRENCY, LocalStoreInfo.VirtualCurrencies);

@@ -109,7 +109,8 @@ public class RuleTests {
 			Assert.Equal(300, P.getCurrentBestScore());	// the level's best is apart from the Tuesday one
 
 			Assert.Equal(total0 + 300 + 400, P.getTotalScore());
-			Assert.Equal(300 + tuesday.Sum(), P.getScoreForThisWorld(2));
+			Assert.Equal(300 + Math.Max(0, tuesday[1]), P.getScoreForThisWorld(2));	// a world adds its own Tuesday level only
+			Assert.Equal(tuesday[2], P.getScoreForThisWorld(3));
 		} finally {
 			tuesday[2] = saved;
 			P.currentTuesdayLevel = -1;
@@ -238,6 +239,36 @@ public class RuleTests {
 
 		Func<short, short> goldFor = type => (short)Call(game, "getGoldByMedalType", type);
 		Assert.Equal(new short[] { 5, 20, 50, 100 }, new short[] { goldFor(0), goldFor(1), goldFor(2), goldFor(3) });
+	}
+
+	[Fact]
+	public void Game_WorldOverForAWorldsLastLevel_NotOnATuesday() {
+		int[] tuesday = Get<int[]>(P, "scoreByTuesdayLevels");
+		int saved = tuesday[0];
+		P.reinitSave();	// World1Level20 not finished yet
+		P.currentWorld = 1;
+		P.setCurrentLevel(20);
+		Game game = null;
+		try {
+			tuesday[0] = 0;
+			Load("TuesdayLevel1");	// opened after World1Level20: the current level id stays 20
+			Host.Frame();
+			game = Find<Game>();
+			int t0 = P.getTicket();
+			Call(game, "displayRecap");
+			Assert.Equal(0, Count<WorldOverMessage>());
+			Assert.Equal(t0, P.getTicket());
+			P.currentTuesdayLevel = -1;
+			Call(game, "displayRecap");
+			Assert.Equal(1, Count<WorldOverMessage>());
+			Assert.Equal(t0 + 2, P.getTicket());
+			P.addTicket(-2);
+		} finally {
+			if (game) UnityEngine.Object.DestroyImmediate(game.gameObject);
+			tuesday[0] = saved;
+			P.currentTuesdayLevel = -1;
+			P.reinitSave();
+		}
 	}
 
 	// ---------------- AchievementsManager ----------------

@@ -121,6 +121,14 @@ namespace UnityEngine {
 			foreach (GameObject go in scene.ToArray()) AwakeAll(go);
 		}
 
+		// Ends the run as Unity's player does when it quits: OnApplicationQuit to every script, the
+		// preferences written, then every object destroyed (OnDisable, OnDestroy).
+		public static void Quit() {
+			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed) Call(b, "OnApplicationQuit", null);
+			PlayerPrefs.Save();
+			foreach (GameObject go in scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+		}
+
 		internal static GameObject[] Scene() {
 			return scene.FindAll(go => !go.destroyed).ToArray();
 		}
@@ -142,6 +150,7 @@ namespace UnityEngine {
 			GameObject go = obj as GameObject;
 			if (go != null) {
 				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+				foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Disable((MonoBehaviour)c);
 				foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Call((MonoBehaviour)c, "OnDestroy", null);
 				foreach (Component c in go.components) c.destroyed = true;
 				if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
@@ -151,9 +160,14 @@ namespace UnityEngine {
 			}
 			Component component = (Component)obj;
 			if (component is Transform) return;
-			if (component is MonoBehaviour) Call((MonoBehaviour)component, "OnDestroy", null);
+			if (component is MonoBehaviour) { Disable((MonoBehaviour)component); Call((MonoBehaviour)component, "OnDestroy", null); }
 			component.gameObject.components.Remove(component);
 			component.destroyed = true;
+		}
+
+		// An enabled script that has had Awake gets OnDisable before it goes.
+		static void Disable(MonoBehaviour b) {
+			if (b.enabled && b.awoken) Call(b, "OnDisable", null);
 		}
 
 		// Calls the message on the most derived class that declares a method of that name.

@@ -1,5 +1,6 @@
 // Stands in for the Unity player on a phone: registers the scene builders, starts the Scoreoid stand-in, loads
-// the splash, then plays typed commands (one a line from standard input) as touches, keys and waiting time.
+// the splash, then plays typed commands (one a line from standard input) as touches, keys and waiting time,
+// and at `quit` or the end of the input quits as Unity's player does (Host.Quit).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,7 @@ public static class Program {
 				Console.WriteLine(e is FormatException || e is IndexOutOfRangeException ? Usage : "Error: " + e.GetType().Name + ": " + e.Message);
 			}
 		}
+		Host.Quit();
 		return 0;
 	}
 
