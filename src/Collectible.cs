@@ -8,7 +8,7 @@ public class Collectible : MonoBehaviour {
 	public AudioSource audioSource;
 	public Transform dieEffectParticle;
 	public int eatScore;
-	private int initialHitPoint;
+	protected int initialHitPoint;
 	protected bool isDead=false;
 	
 	void Start () {
@@ -64,7 +64,7 @@ public class Collectible : MonoBehaviour {
 		return !isDead;
 	}
 	
-	public void die(){
+	public virtual void die(){
 		isDead=true;
 		
 		if(audioSource!=null)

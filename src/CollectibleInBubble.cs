@@ -4,9 +4,10 @@ public class CollectibleInBubble : Collectible {
 	void Start () {
 		iTween.MoveAdd(gameObject, iTween.Hash("y",Random.Range(5f,10f),"time",Random.Range(3f,6f),"easetype","EaseOutSine","looptype","PingPong"));
 		iTween.MoveBy(gameObject, iTween.Hash("x",Random.Range(2f,7f),"time",Random.Range(1.5f,2.5f),"easetype","EaseOutSine","looptype","PingPong"));
+		initialHitPoint=hitPoint;
 	}
 	
-	public void die(){
+	public override void die(){
 		isDead=true;
 		
 		if(audioSource!=null)

@@ -142,6 +142,7 @@ public class Game : MonoBehaviour {
                 if (hit.transform != activeTransform)
                 {
                     activeTransform.GetComponent<SwitchButton>().desactivate();
+                    activeTransform = null;
                     ButtonDownDetection();
                 }
             }

@@ -118,7 +118,7 @@ public class Gauge : MonoBehaviour {
 		if(this.currentValue > maxValue)
 			this.currentValue = maxValue;
 		
-		setSize(this.incrementationWidth * this.currentValue);
+		setSize(this.incrementationWidth * (this.currentValue - this.initValue));
 		
 	}
 

@@ -25,7 +25,7 @@ public class GravityObject : MonoBehaviour {
 			}else{
 				foreach(Rigidbody t in listOfTransforms){
 					if(t != null){
-						Vector3 distance = new Vector3((transform.position.x - t.transform.position.x), (transform.position.y - t.transform.position.y), t.transform.position.z);
+						Vector3 distance = new Vector3((transform.position.x - t.transform.position.x), (transform.position.y - t.transform.position.y), (transform.position.z - t.transform.position.z));
 						t.AddForce(distance.normalized * strenght / distance.magnitude * t.mass);
 					}
 				}

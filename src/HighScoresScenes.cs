@@ -395,6 +395,10 @@ public class HighscoresScenes : MonoBehaviour
 	
 	public void displayScores(int pFirst, int pLast)
 	{
+		if(xmlDocScores == null)
+		{
+			return;
+		}
 		XmlNode root = xmlDocScores.SelectSingleNode("//scores");
 		XmlNodeList nodeList = root.SelectNodes("player");
 		

@@ -42,6 +42,9 @@ public class InteractiveObject : MonoBehaviour {
 	}
 
 	public void startAction1(){
+		if(isActive && !isCurrentActionIsAction1){
+			iTweenEvent.GetEvent(gameObject, "twinAction2").Stop();
+		}
 		isActive = true;
 		isCurrentActionIsAction1 = true;
 		iTweenEvent.GetEvent(gameObject, "twinAction1").Play();

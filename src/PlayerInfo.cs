@@ -214,7 +214,7 @@ public class PlayerInfo {
 	}
 
 	public void spendTicket(int pTicketToSpend){
-		ticket--;
+		ticket -= (short)pTicketToSpend;
 		PlayerPrefs.SetInt("ticket", (int) ticket);
 		PlayerPrefs.Save();
 	}
@@ -277,7 +277,7 @@ public class PlayerInfo {
 			}else{
 				return false;
 			}
-		}else if( getCurrentLevelIndex() >= 0 ){ // not available offline
+		}else if( currentLevelId >= 0 ){ // not available offline
 			int levelIndex = getCurrentLevelIndex();
 			if(scoreByLevels[levelIndex] < pNewScore){
 				scoreByLevels[levelIndex] = pNewScore;
@@ -297,7 +297,7 @@ public class PlayerInfo {
 			}else{
 				return 0; // not available offline
 			}
-		}else if( getCurrentLevelIndex() >= 0 ){ // not available offline
+		}else if( currentLevelId >= 0 ){ // not available offline
 		
 			return scoreByLevels[getCurrentLevelIndex()];
 		}
@@ -403,7 +403,7 @@ public class PlayerInfo {
 
 	public void setLetterForCurrentLevel(char pLetterId){
 		int levelIndex = getCurrentLevelIndex();
-		if(levelIndex >= 1){ // no food letter for offline mode
+		if(currentLevelId >= 0){ // no food letter for offline mode
 			lettersByLevels[levelIndex] = pLetterId;
 			PlayerPrefs.SetString("letter_" + levelIndex, pLetterId.ToString());
 			PlayerPrefs.Save();
@@ -430,7 +430,7 @@ public class PlayerInfo {
 	}
 	
 	public bool haveFoundLetterForCurrentLevel(){
-		if(getCurrentLevelIndex() >= 1 && lettersByLevels[getCurrentLevelIndex()] != ' '){
+		if(currentLevelId >= 0 && lettersByLevels[getCurrentLevelIndex()] != ' '){
 			return true;
 		}else{
 			return false;
@@ -504,6 +504,7 @@ public class PlayerInfo {
 		}
 		
 		for(int i = 0; i < 20; i++){
+			achievementsValue[i] = 0;
 			PlayerPrefs.SetInt("achievementsValue_" + i, 0);
 		}
 
@@ -516,7 +517,7 @@ public class PlayerInfo {
 	public void saveAfterWinCurrentLevel(){
 		
 		int levelIndex = getCurrentLevelIndex();
-		if(levelIndex >= 0){ // available online
+		if(currentLevelId >= 0){ // available online
 			PlayerPrefs.SetInt("medals_" + levelIndex, medalsByLevels[levelIndex]);
 			PlayerPrefs.SetString("letter_" + levelIndex, lettersByLevels[levelIndex].ToString());
 			PlayerPrefs.SetInt("score_" + levelIndex, scoreByLevels[levelIndex]);

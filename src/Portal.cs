@@ -24,7 +24,7 @@ public class Portal : MonoBehaviour {
 	public void playTeleportAnimOut(){
 		if(!isPlayingAnim){
 			isPlayingAnim = true;
-			iTween.ScaleFrom(gameObject, iTween.Hash("x",2f, "y",2f, "time",2f, "easeType","easeOutSin", "oncomplete","hasFinishAnim"));
+			iTween.ScaleFrom(gameObject, iTween.Hash("x",2f, "y",2f, "time",2f, "easeType","easeOutSine", "oncomplete","hasFinishAnim"));
 		}
 	}
 

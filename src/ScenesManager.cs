@@ -38,7 +38,7 @@ public class ScenesManager {
 		} else if (pCurrentSceneName.Contains("AchievementsScene") && previousScene!=null){
 			return previousScene;
 		}
-		else if (pCurrentSceneName.Contains("TitleScreen"))
+		else if (pCurrentSceneName.Contains("TitleScreen") || pCurrentSceneName == "TitleScene")
 		{
 			return ("Exit");
 		}

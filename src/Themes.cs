@@ -22,7 +22,7 @@ public class Themes : Button {
 	}
 	
 	public void hide(){
-		for(int i=0,length=hats.Length;i<length-1;i++){
+		for(int i=0,length=hats.Length;i<length;i++){
 			hats[i].renderer.enabled=false;
 		}
 		priceSprite.renderer.enabled=false;

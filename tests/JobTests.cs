@@ -258,6 +258,9 @@ public class JobTests {
 		probe.Stop();
 		string o = Support.PlayAt(closed, Support.NewPrefs(), "wait 1.5", "load HighScoreScene", "wait 1", "type Bob", "wait 1", "show");
 		Has(o, "NamePopup(Clone): title=Error, description=Connection refused");
+		o = Support.PlayAt(closed, prefs, "wait 1.5", "load HighScoreScene", "wait 1", "click btNext", "click btMe", "show");	// Bob, no page came
+		Has(o, "HighScoreScene(Clone): rankValue=0");
+		Lacks(o, "Exception");
 	}
 
 	[Fact]

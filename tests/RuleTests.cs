@@ -111,6 +111,11 @@ public class RuleTests {
 			Assert.Equal(total0 + 300 + 400, P.getTotalScore());
 			Assert.Equal(300 + Math.Max(0, tuesday[1]), P.getScoreForThisWorld(2));	// a world adds its own Tuesday level only
 			Assert.Equal(tuesday[2], P.getScoreForThisWorld(3));
+
+			P.setCurrentLevel(-1);	// offline in world 2: no level of world 1 takes its score
+			Assert.False(P.setScoreForCurrentLevel(900));
+			Assert.Equal(0, P.getCurrentBestScore());
+			Assert.Equal(total0 + 300 + 400, P.getTotalScore());
 		} finally {
 			tuesday[2] = saved;
 			P.currentTuesdayLevel = -1;
@@ -136,6 +141,21 @@ public class RuleTests {
 			Assert.Equal(new char[7], P.getLettersForThisWorld(3));
 			Assert.Equal("U", PlayerPrefs.GetString("letter_" + (3 * 20 + 4), " "));
 		} finally { P.reinitSave(); }
+	}
+
+	[Fact]
+	public void PlayerInfo_ResetClearsAchievementsForTheNextSave() {
+		int saved = P.getAchievementValue(3);
+		try {
+			P.setAchievementValue(3, 5);
+			P.reinitSave();
+			P.save();
+			Assert.Equal(0, P.getAchievementValue(3));
+			Assert.Equal(0, PlayerPrefs.GetInt("achievementsValue_3", -1));
+		} finally {
+			P.setAchievementValue(3, saved);
+			P.save();
+		}
 	}
 
 	[Fact]
@@ -307,6 +327,60 @@ public class RuleTests {
 		}
 	}
 
+	// ---------------- Level elements ----------------
+
+	[Fact]
+	public void Level9_SwitchButtonLeftActsOnce_GateBackToActionOneStopsActionTwo() {
+		Load("World1Level9");
+		Host.Run(4);	// the objective popup gone
+		int g0 = P.getGold();
+		StoreInventory.GiveItem("currency_gold", 100);
+		try {
+			Host.Press(new Vector3(90, 150, 0));	// holds the SwitchButton (-230, -330)
+			Host.Frame();
+			Host.MoveMouse(new Vector3(80, 60, 0));	// slides onto btAddGoblin (-240, -420)
+			for (int i = 0; i < 5; i++) Host.Frame();
+			Host.Release();
+			Host.Frame();
+			Assert.Equal(g0 + 70, P.getGold());	// one goblin bought, not one a frame
+		} finally { StoreInventory.TakeItem("currency_gold", P.getGold() - g0); }
+
+		InteractiveObject gate = GameObject.Find("Gate").GetComponent<InteractiveObject>();
+		gate.toggle();	// action 1: aside to x -220
+		Host.Run(0.6f);
+		gate.toggle();	// action 2: back after a 1 s delay
+		Host.Run(0.3f);
+		gate.toggle();	// action 1 again, before action 2 moves
+		Host.Run(2);
+		Assert.Equal(-220, gate.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void CollectibleInBubble_BittenKeepsItsHitPoints() {
+		GameObject go = new GameObject("RuleBubble");
+		try {
+			exSprite sprite = go.AddComponent<exSprite>();
+			sprite.atlas = new exAtlas();
+			sprite.atlas.names = new[] { "apple", "apple_01" };
+			CollectibleInBubble bubble = go.AddComponent<CollectibleInBubble>();
+			bubble.hitPoint = 3;
+			Host.Frame();	// Start
+			Assert.False(bubble.eat(1));
+			Assert.Equal(3, bubble.getJuiceScore());
+			Assert.Equal(1, sprite.index);	// apple_01
+		} finally { UnityEngine.Object.DestroyImmediate(go); }
+	}
+
+	[Fact]
+	public void Themes_HideHidesEveryHat() {
+		Load("ThemeSelectionScene");
+		Host.Frame();
+		Themes theme = Find<Themes>();
+		theme.show();
+		theme.hide();
+		Assert.DoesNotContain(theme.hats, h => h.renderer.enabled);
+	}
+
 	// ---------------- GoblinLauncher ----------------
 
 	[Fact]
@@ -390,6 +464,11 @@ public class RuleTests {
 			Assert.True(gauge.isFull());
 			gauge.addValue(-10);	// from the clamped value, not from 250
 			Assert.Equal(180, border.width);
+			gauge.initValue = 50;	// a gauge from 50 to 100: 75 is half its width
+			gauge.setMaxValue(100);
+			gauge.setValue(75);
+			Assert.Equal(100, border.width);
+			Assert.False(gauge.isFull());
 		} finally { UnityEngine.Object.DestroyImmediate(go); }
 	}
 
@@ -441,6 +520,7 @@ public class RuleTests {
 			Assert.Equal("LevelSelectionScene(Clone)", ScenesManager.getPreviousScene("HatSelectionScreen(Clone)"));
 			Assert.Equal("LevelSelectionScene(Clone)", ScenesManager.getPreviousScene("AchievementsScene(Clone)"));
 			Assert.Equal("Exit", ScenesManager.getPreviousScene("TitleScreen(Clone)"));
+			Assert.Equal("Exit", ScenesManager.getPreviousScene("TitleScene"));	// CameraAdapter's name with no menu yet
 			Assert.Equal("TitleScene", ScenesManager.getPreviousScene("OptionsScene(Clone)"));
 			ScenesManager.previousScene = null;
 			Assert.Equal("TitleScene", ScenesManager.getPreviousScene("HatSelectionScreen(Clone)"));
