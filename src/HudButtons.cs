@@ -10,9 +10,9 @@ using UnityEngine;
 
 /// <summary>
 /// Gerencia o sistema da interface de usuario do jogo,
-/// incluindo sua cria莽茫o, remo莽茫o e sua atualiza莽茫o
+/// incluindo sua criação, remoção e sua atualização
 /// 
-/// Fun莽玫es: start, update, isHudButtons, setAllBottomButtons, hideAchievementAndThemeButtons, buttonAction
+/// Funções: start, update, isHudButtons, setAllBottomButtons, hideAchievementAndThemeButtons, buttonAction
 /// changeScene, displayShopPopup, updateGold, updateTicket, goAway
 /// </summary>
 public class HudButtons : MonoBehaviour {
@@ -23,12 +23,12 @@ public class HudButtons : MonoBehaviour {
 	public IncrementalText ticket;//!<Texto relacionado a quantidade de tickets
 	public exSpriteFont numberOfPlatinumMedals;
 	public exSpriteFont scoreTotal;
-	public Transform topFolder;//!<Refer锚ncia a pasta da parte de cima do hud
+	public Transform topFolder;//!<Referência a pasta da parte de cima do hud
 	public Transform bottomFolder;
 
 	public ShopScene currentPopup;
 
-	//Bot玫es:
+	//Botões:
 	
 	public Button custoButton;
 	public Button achievementButton;
@@ -51,17 +51,17 @@ public class HudButtons : MonoBehaviour {
 	
 	void Update () {
 		
-		//Caso um toque seja detectado, uma a莽茫o de toque na tela 茅 executada
+		//Caso um toque seja detectado, uma ação de toque na tela é executada
 		//caso o toque seja no touchScreen
 		if (Input.GetButtonDown ("Fire1") && currentPopup == null) {
 
-			//Cria莽茫o do raio de detec莽茫o e o objeto que guarda informa莽玫es
+			//Criação do raio de detecção e o objeto que guarda informações
 			RaycastHit hitInfo;
 
-			//Da origem do raio para tela na posi莽茫o do mouse
+			//Da origem do raio para tela na posição do mouse
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 
-			//Cria莽茫o do raio de detec莽茫o e o objeto que guarda informa莽玫es 		
+			//Criação do raio de detecção e o objeto que guarda informações 		
 			if (Physics.Raycast (ray, out hitInfo, 100)) {
 
 				//Nome do objeto que foi colidido
@@ -73,13 +73,13 @@ public class HudButtons : MonoBehaviour {
 				if (hitInfo.transform.tag == "button"
 				    && isHudButtons (name)) {
 
-					//Executa a a莽茫o de clique do bot茫o, caso seja um clique valido
+					//Executa a ação de clique do botão, caso seja um clique valido
 					Button b = hitInfo.transform.GetComponent<Button> ();
 					// The button itself decides whether the tap counts, and the action runs only
 					// when clickAction returns true.
 					if (b.clickAction ()) {
 
-						//calcula e descreve a a莽茫o do clique
+						//calcula e descreve a ação do clique
 						buttonAction (name);
 					}
 				}
@@ -96,7 +96,7 @@ public class HudButtons : MonoBehaviour {
 	
 		
 	
-	//Testa se o bot茫o testado pertence a esta classe			
+	//Testa se o botão testado pertence a esta classe			
 	private bool isHudButtons (string pButtonName)
 	{
 
@@ -150,7 +150,7 @@ public class HudButtons : MonoBehaviour {
 		
 	}
 
-	//Constroi a a莽茫o para cada bot茫o
+	//Constroi a ação para cada botão
 	void buttonAction (string pButtonName)
 	{	
 		// A name that matches no branch does nothing, so a name added to isHudButtons needs a
@@ -173,7 +173,7 @@ public class HudButtons : MonoBehaviour {
 		}
 	}	
 
-	//Chama a fun莽茫o changeScene da classe CameraAdapter
+	//Chama a função changeScene da classe CameraAdapter
 	//para trocar de scena
 	void changeScene (string pSceneName) {
 		
@@ -188,7 +188,7 @@ public class HudButtons : MonoBehaviour {
 		//caso nao haja algum outro popup, exibir shop popup
 		if(currentPopup == null){
 			
-			//Fun莽茫o que instancia o objeto atrav茅s do arquivo escolhido como popup da loja
+			//Função que instancia o objeto através do arquivo escolhido como popup da loja
 			currentPopup = ((ShopScene)GameObject.Instantiate(Camera.mainCamera.GetComponent<CameraAdapter>().popupShop, 
 			                                                  new Vector3(0f, 0f , -25f), Quaternion.identity));
 		}

@@ -6,9 +6,9 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Controla as mensagens de informa莽茫o que aparecem na tela
+/// Controla as mensagens de informação que aparecem na tela
 /// para informar o que o jogador deve fazer ou informar o
-/// resultado de uma a莽茫o
+/// resultado de uma ação
 /// </summary>
 public class InformationMessage : MonoBehaviour {
 
@@ -24,7 +24,7 @@ public class InformationMessage : MonoBehaviour {
 	}
 
 	//exibe a mensagem com efeito de entrada
-	//e agenda sua remo莽茫o
+	//e agenda sua remoção
 	public void display(){
 		// Slides the message to x 0 in 0.1 s while its height springs up from 0 with an elastic
 		// ease.

@@ -6,15 +6,15 @@
  */
 using UnityEngine;
 
-//! M煤sicas de fundo de cada mundo. O mundo 1 usa o index 0 do musicInGameClip, etc...
+//! Músicas de fundo de cada mundo. O mundo 1 usa o index 0 do musicInGameClip, etc...
 public class MusicManager : MonoBehaviour
 {
-	public AudioClip musicMenuClip;	//!< M煤sica do menu
-	public AudioClip [] musicInGameClip;//!< Lista de M煤sicas dos mundos
+	public AudioClip musicMenuClip;	//!< Música do menu
+	public AudioClip [] musicInGameClip;//!< Lista de Músicas dos mundos
 
-	public AudioClip musicSuperGoblinClip; //!< M煤sica do super goblin
+	public AudioClip musicSuperGoblinClip; //!< Música do super goblin
 
-	private AudioSource soundSource; //!< Refer锚ncia para o emissor de som do gameObject
+	private AudioSource soundSource; //!< Referência para o emissor de som do gameObject
 
 	//Cria o emissor de som
 	void Awake() {
@@ -28,7 +28,7 @@ public class MusicManager : MonoBehaviour
 		soundSource.rolloffMode = AudioRolloffMode.Logarithmic;
 	}
 		
-	//!<Inicia tocando a m煤sica do menu
+	//!<Inicia tocando a música do menu
 	void Start ()
 	{
 		soundSource.clip = musicMenuClip;
@@ -47,9 +47,9 @@ public class MusicManager : MonoBehaviour
 	}
 	
 	
-	//!< D谩 play na m煤sica do mundo atual (currentWorld - 1 na lista musicInGameClip)
+	//!< Dá play na música do mundo atual (currentWorld - 1 na lista musicInGameClip)
     public void playIngameMusic() {
-		//o Stop para e tamb茅m faz com que o audio volte a come莽ar, pois ele reseta a musica para o comeco
+		//o Stop para e também faz com que o audio volte a começar, pois ele reseta a musica para o comeco
 		soundSource.Stop();
 		// currentWorld is 1-based, so world 1 plays musicInGameClip[0]. A world of 0, or one above
 		// the array length, throws an out-of-range error.
@@ -57,25 +57,25 @@ public class MusicManager : MonoBehaviour
 		resumeMusic();
 	}
 
-	//!< D谩 play na m煤sica do super goblin
+	//!< Dá play na música do super goblin
 	public void playSuperGoblinMusic() {
-		//o Stop para e tamb茅m faz com que o audio volte a come莽ar, pois ele reseta a musica para o comeco
+		//o Stop para e também faz com que o audio volte a começar, pois ele reseta a musica para o comeco
 		soundSource.Stop();
 		soundSource.clip = musicSuperGoblinClip;
 		resumeMusic();
 	}
 
-	//!< D谩 play na m煤sica do menu
+	//!< Dá play na música do menu
     public void playMenuMusic() {
-		//o Stop para e tamb茅m faz com que o audio volte a come莽ar, pois ele reseta a musica para o comeco
+		//o Stop para e também faz com que o audio volte a começar, pois ele reseta a musica para o comeco
 		soundSource.Stop();
 		soundSource.clip = musicMenuClip;
 		resumeMusic();
 	}
 
-	//!< D谩 play na m煤sica do menu
+	//!< Dá play na música do menu
 	public void playInterMusic() {
-		//o Stop para e tamb茅m faz com que o audio volte a come莽ar, pois ele reseta a musica para o comeco
+		//o Stop para e também faz com que o audio volte a começar, pois ele reseta a musica para o comeco
 		soundSource.Stop();
 		// Uses the menu clip, the same as playMenuMusic.
 		soundSource.clip = musicMenuClip;

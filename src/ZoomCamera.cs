@@ -6,7 +6,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Camera secund谩ria usada para zoom em alguns acontecimentos
+/// Camera secundária usada para zoom em alguns acontecimentos
 /// durante o gameplay
 /// </summary>
 public class ZoomCamera : MonoBehaviour {
@@ -46,8 +46,8 @@ public class ZoomCamera : MonoBehaviour {
 		}
 	}
 	
-	//posi锚ona faz um efeito de zoom de c芒mera
-	//na posi莽茫o do elemento inserido
+	//posiêona faz um efeito de zoom de câmera
+	//na posição do elemento inserido
 	public void zoomTo(Vector3 pPostion, float pTime){
 		mustAppear = true;
 
@@ -67,7 +67,7 @@ public class ZoomCamera : MonoBehaviour {
 		dispapear();
 	}
 	
-	//Desativa a c芒mera e volta do zoom feito
+	//Desativa a câmera e volta do zoom feito
 	public void dispapear(){
 		mustAppear = false;
 		mustDisAppear = true;
