@@ -16,8 +16,7 @@ public class OptionsScenes : MonoBehaviour {
 		Background background=FindObjectOfType(typeof(Background)) as Background;
 		background.setToLightBlack();
 		
-		MusicManager musicManager=FindObjectOfType(typeof(MusicManager)) as MusicManager;
-		this.musicManager=musicManager;
+		musicManager=FindObjectOfType(typeof(MusicManager)) as MusicManager;
 
 
         musicButton.setActive(PlayerInfo.Instance.isMusicOn());

@@ -198,9 +198,7 @@ public class PlayerInfo {
 	}
 	
 	public int getGold(){
-		int gold =  com.soomla.unity.StoreInventory.GetItemBalance("currency_gold");
-
-		return gold;
+		return com.soomla.unity.StoreInventory.GetItemBalance("currency_gold");
 	}
 
 	//-------------- Ticket -------------
@@ -209,13 +207,13 @@ public class PlayerInfo {
 
 	public void addTicket(int pTicketToAdd){
 		ticket += (short)pTicketToAdd;
-		PlayerPrefs.SetInt("ticket", (int) ticket);
+		PlayerPrefs.SetInt("ticket", ticket);
 		PlayerPrefs.Save();
 	}
 
 	public void spendTicket(int pTicketToSpend){
 		ticket -= (short)pTicketToSpend;
-		PlayerPrefs.SetInt("ticket", (int) ticket);
+		PlayerPrefs.SetInt("ticket", ticket);
 		PlayerPrefs.Save();
 	}
 

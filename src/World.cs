@@ -47,7 +47,7 @@ public class World : MonoBehaviour {
 		letterA.hide();
 		letterY.hide();
 		
-		char[] letters = PlayerInfo.Instance.getLettersForThisWorld((short)id);
+		char[] letters = PlayerInfo.Instance.getLettersForThisWorld(id);
 		short nbTestLetterAlreadyTaken=0;
 		for (int i=0; i<7; i++)
 		{
