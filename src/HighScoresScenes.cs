@@ -201,7 +201,7 @@ public class HighscoresScenes : MonoBehaviour
 	
 	IEnumerator createUser()
 	{
-		string urlCreateScore = "https://www.scoreoid.com/api/createPlayer";
+		string urlCreatePlayer = "https://www.scoreoid.com/api/createPlayer";
 		WWWForm form = new WWWForm();
 		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
 		form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
@@ -209,7 +209,7 @@ public class HighscoresScenes : MonoBehaviour
 		form.AddField("username", playerName);
 		form.AddField("score", PlayerInfo.Instance.getTotalScore());
 
-        WWW www = new WWW(urlCreateScore, form);
+        WWW www = new WWW(urlCreatePlayer, form);
 
         yield return www;
 		
@@ -264,7 +264,7 @@ public class HighscoresScenes : MonoBehaviour
 	
 	private IEnumerator createScore()
 	{
-		string urlGetScore = "https://www.scoreoid.com/api/createScore";
+		string urlCreateScore = "https://www.scoreoid.com/api/createScore";
 		WWWForm form = new WWWForm();
 		int score = PlayerInfo.Instance.getTotalScore();
 		
@@ -274,7 +274,7 @@ public class HighscoresScenes : MonoBehaviour
 		form.AddField("username", PlayerInfo.Instance.getPlayerName());
 		form.AddField("score", score); 
 		
-		WWW www = new WWW (urlGetScore, form);
+		WWW www = new WWW (urlCreateScore, form);
 		
 		yield return www;
 
@@ -292,7 +292,7 @@ public class HighscoresScenes : MonoBehaviour
 	
 	private IEnumerator countBestScore()
 	{
-		string urlGetScore = "https://www.scoreoid.com/api/countPlayers";
+		string urlCountPlayers = "https://www.scoreoid.com/api/countPlayers";
 		WWWForm form = new WWWForm();
 
 		form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
@@ -300,7 +300,7 @@ public class HighscoresScenes : MonoBehaviour
 		form.AddField("response", "xml");
 		
 		
-		WWW www = new WWW (urlGetScore, form);
+		WWW www = new WWW (urlCountPlayers, form);
 		
 		yield return www;
 
@@ -426,8 +426,8 @@ public class HighscoresScenes : MonoBehaviour
 						highScoreLines[scoreNumber].nameValue.text = username;
 					}
 					
-					XmlNode node2 = node.SelectSingleNode("score");
-					highScoreLines[scoreNumber].scoreValue.text = node2.Attributes["score"].Value;
+					XmlNode scoreNode = node.SelectSingleNode("score");
+					highScoreLines[scoreNumber].scoreValue.text = scoreNode.Attributes["score"].Value;
 					
 					rank++;
 					highScoreLines[scoreNumber].rankValue.text = rank.ToString();

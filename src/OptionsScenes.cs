@@ -35,13 +35,13 @@ public class OptionsScenes : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (Input.GetButtonDown("Fire1")) {
-			RaycastHit ray;
+			RaycastHit hit;
 			Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-			if (Physics.Raycast(mouseRay, out ray, 100f)
-				&& ray.transform.tag == "button"){
-				Button button = ray.transform.GetComponent<Button>();
+			if (Physics.Raycast(mouseRay, out hit, 100f)
+				&& hit.transform.tag == "button"){
+				Button button = hit.transform.GetComponent<Button>();
 				if(button.clickAction()){
-					string nameButton = ray.transform.name;
+					string nameButton = hit.transform.name;
 					StartCoroutine(buttonAction(nameButton));
 				}
 			}

@@ -22,13 +22,13 @@ public class ShopScene : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetButtonDown("Fire1")) {
-			RaycastHit ray;
+			RaycastHit hit;
 			Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-			if (Physics.Raycast(mouseRay, out ray, 1000f)
-				&& ray.transform.tag == "button"){
-				Button button = ray.transform.GetComponent<Button>();
+			if (Physics.Raycast(mouseRay, out hit, 1000f)
+				&& hit.transform.tag == "button"){
+				Button button = hit.transform.GetComponent<Button>();
 				if(button.clickAction()){
-					string nameButton = ray.transform.name;
+					string nameButton = hit.transform.name;
 					StartCoroutine(buttonAction(nameButton));
 				}
 			}
@@ -87,11 +87,11 @@ public class ShopScene : MonoBehaviour {
 			gameScript.addGold(pGold);
 		} else {
 			object[] listObject=FindObjectsOfType(typeof(GameObject));
-			foreach(object objectType in listObject){
-				GameObject gameObject=(GameObject) objectType;
-				if (gameObject.name == "HUDButton")
+			foreach(object o in listObject){
+				GameObject obj=(GameObject) o;
+				if (obj.name == "HUDButton")
 				{
-					HudButtons hudButtonsScript = gameObject.GetComponent<HudButtons>();
+					HudButtons hudButtonsScript = obj.GetComponent<HudButtons>();
 					PlayerInfo.Instance.addGold(pGold);
 					hudButtonsScript.updateGold();
 				}

@@ -20,15 +20,15 @@ public class ThemeSelectionScene : MonoBehaviour {
 		Physics.gravity=new Vector3(0, -500, 0);
 		object[] listObject=FindObjectsOfType(typeof(GameObject));
 		int i=0;
-		foreach(object objectType in listObject){
-			GameObject gameObject=(GameObject) objectType;
-			if (gameObject.tag == "goblin")
+		foreach(object o in listObject){
+			GameObject obj=(GameObject) o;
+			if (obj.tag == "goblin")
 			{
-				goblins[i] = gameObject.GetComponent<Goblin>();
+				goblins[i] = obj.GetComponent<Goblin>();
 				i++;
-			} else if (gameObject.name == "HUDButton")
+			} else if (obj.name == "HUDButton")
 			{
-				hudButtons = gameObject.GetComponent<HudButtons>();
+				hudButtons = obj.GetComponent<HudButtons>();
 			}
 			
 		}
@@ -62,14 +62,14 @@ public class ThemeSelectionScene : MonoBehaviour {
 	void Update () {
 		if (hudButtons.currentPopup == null){
 			if (Input.GetButtonDown("Fire1") && currentPopup==null) {
-				RaycastHit ray;
+				RaycastHit hit;
 				Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-				if (Physics.Raycast(mouseRay, out ray, 1000f)
-					&& ray.transform.tag == "interactive"
-					&& ray.transform.name == "SwitchButton"){
-					SwitchButton switchButton = ray.transform.GetComponent<SwitchButton>();
+				if (Physics.Raycast(mouseRay, out hit, 1000f)
+					&& hit.transform.tag == "interactive"
+					&& hit.transform.name == "SwitchButton"){
+					SwitchButton switchButton = hit.transform.GetComponent<SwitchButton>();
 					switchButton.activate();
-					activeTransform = ray.transform;
+					activeTransform = hit.transform;
 				}
 				xTouchInit = Input.mousePosition.x;
 				mustMoveCarroussel = true;
@@ -84,13 +84,13 @@ public class ThemeSelectionScene : MonoBehaviour {
 					}
 					activeTransform=null;
 				}else if (!hasMoveCarroussel){
-					RaycastHit ray;
+					RaycastHit hit;
 					Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-					if (Physics.Raycast(mouseRay, out ray, 1000f)
-						&& ray.transform.tag == "button"){
-						Button button = ray.transform.GetComponent<Button>();
+					if (Physics.Raycast(mouseRay, out hit, 1000f)
+						&& hit.transform.tag == "button"){
+						Button button = hit.transform.GetComponent<Button>();
 						if(button.clickAction()){
-							StartCoroutine(buttonAction(ray.transform));
+							StartCoroutine(buttonAction(hit.transform));
 						}
 					}
 				}

@@ -87,7 +87,7 @@ public class TitleScenes : MonoBehaviour {
 	{
 		int score = PlayerInfo.Instance.getTotalScore();
 		if (PlayerInfo.Instance.getPlayerName() != "default" && PlayerInfo.Instance.mustUploadScore(score)){
-			string urlGetScore="https://www.scoreoid.com/api/createScore";
+			string urlCreateScore="https://www.scoreoid.com/api/createScore";
 			WWWForm form = new WWWForm();
 			form.AddField("api_key", "YOUR_SCOREOID_API_KEY");
 			form.AddField("game_id", "YOUR_SCOREOID_GAME_ID");
@@ -95,7 +95,7 @@ public class TitleScenes : MonoBehaviour {
 			form.AddField("username", PlayerInfo.Instance.getPlayerName());
 			form.AddField("score", score);
 			
-			WWW www = new WWW(urlGetScore,form);
+			WWW www = new WWW(urlCreateScore,form);
 			
 			yield return www;
 			if (www.error==null)
@@ -113,13 +113,13 @@ public class TitleScenes : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetButtonDown("Fire1")) {
-			RaycastHit ray;
+			RaycastHit hit;
 			Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-			if (Physics.Raycast(mouseRay, out ray, 100f)
-				&& ray.transform.tag == "button"){
-				Button button = ray.transform.GetComponent<Button>();
+			if (Physics.Raycast(mouseRay, out hit, 100f)
+				&& hit.transform.tag == "button"){
+				Button button = hit.transform.GetComponent<Button>();
 				if(button.clickAction() && button.transform.renderer.enabled){
-					string nameButton = ray.transform.name;
+					string nameButton = hit.transform.name;
 					buttonAction(nameButton);
 				}
 			}
