@@ -5,14 +5,14 @@ public class AchievementsScenes : MonoBehaviour {
 	public AchivementsView achievementView;
 	private float margeX = 10;
 	private float margeY = 10;
-	private float levelPrefabWidth;
-	private float levelPrefabHeight;
+	private float achievementViewWidth;
+	private float achievementViewHeight;
 	public PopupAchievement achievementPopup;
 	
 	// Use this for initialization
 	void Start () {
-		levelPrefabHeight = achievementView.GetComponent<exSprite>().height;
-		levelPrefabWidth = achievementView.GetComponent<exSprite>().width;
+		achievementViewHeight = achievementView.GetComponent<exSprite>().height;
+		achievementViewWidth = achievementView.GetComponent<exSprite>().width;
 		
 		for(int i=0; i<20; i++){
 			creatNewAchievement(i);
@@ -48,12 +48,12 @@ public class AchievementsScenes : MonoBehaviour {
 	}
 	
 	private void creatNewAchievement(int pId){
-		AchivementsView newMedal = (AchivementsView)Instantiate(achievementView, new Vector3((-2+pId%4) * (levelPrefabWidth+margeX) + levelPrefabWidth/2, CameraAdapter.getYTopBorder() - levelPrefabHeight - (levelPrefabHeight+margeY) * (pId/4), 0), Quaternion.identity);
-		newMedal.transform.parent = gameObject.transform;
+		AchivementsView newAchievementView = (AchivementsView)Instantiate(achievementView, new Vector3((-2+pId%4) * (achievementViewWidth+margeX) + achievementViewWidth/2, CameraAdapter.getYTopBorder() - achievementViewHeight - (achievementViewHeight+margeY) * (pId/4), 0), Quaternion.identity);
+		newAchievementView.transform.parent = gameObject.transform;
 		
-		newMedal.initialize(pId, AchievementsManager.Instance.getAchievement(pId));
+		newAchievementView.initialize(pId, AchievementsManager.Instance.getAchievement(pId));
 			
-		iTween.MoveFrom(newMedal.gameObject, iTween.Hash("position", new Vector3(1000,newMedal.transform.position.y,newMedal.transform.position.z), 
+		iTween.MoveFrom(newAchievementView.gameObject, iTween.Hash("position", new Vector3(1000,newAchievementView.transform.position.y,newAchievementView.transform.position.z), 
 		                                                 		  "time",0.3f, "delay",0.3f + 0.05*pId));
 	}
 

@@ -89,31 +89,31 @@ public class FXManager : MonoBehaviour
 	
 	public void displayFuryParticle(Vector3 pPosition)
 	{
-		ParticleSystem _furyTxt = Instantiate(furyParticle, new Vector3(pPosition.x, pPosition.y, 1), Quaternion.identity) as ParticleSystem;
-		_furyTxt.Play();
+		ParticleSystem _furyParticle = Instantiate(furyParticle, new Vector3(pPosition.x, pPosition.y, 1), Quaternion.identity) as ParticleSystem;
+		_furyParticle.Play();
 		// The object is destroyed once one cycle of the system's duration has passed.
-		Destroy(_furyTxt.gameObject, _furyTxt.particleSystem.duration);
+		Destroy(_furyParticle.gameObject, _furyParticle.particleSystem.duration);
 	}
 	
 	public void displayFocusParticle(Vector3 pPosition)
 	{
-		ParticleSystem _focusTxt = Instantiate(focusParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
-		_focusTxt.Play();
-		Destroy(_focusTxt.gameObject, _focusTxt.particleSystem.duration);
+		ParticleSystem _focusParticle = Instantiate(focusParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
+		_focusParticle.Play();
+		Destroy(_focusParticle.gameObject, _focusParticle.particleSystem.duration);
 	}
 	
 	public void displayTiltGoblinParticle(Vector3 pPosition)
 	{
-		ParticleSystem _tiltGoblinTxt = Instantiate(tiltGoblinParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
-		_tiltGoblinTxt.Play();
-		Destroy(_tiltGoblinTxt.gameObject, _tiltGoblinTxt.particleSystem.duration);
+		ParticleSystem _tiltGoblinParticle = Instantiate(tiltGoblinParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
+		_tiltGoblinParticle.Play();
+		Destroy(_tiltGoblinParticle.gameObject, _tiltGoblinParticle.particleSystem.duration);
 	}
 	
 	public void displayCatchLetterParticle(Vector3 pPosition)
 	{
-		ParticleSystem _catchLetterTxt = Instantiate(catchLetterParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
-		_catchLetterTxt.Play();
-		Destroy(_catchLetterTxt.gameObject, _catchLetterTxt.particleSystem.duration);
+		ParticleSystem _catchLetterParticle = Instantiate(catchLetterParticle, new Vector3(pPosition.x, pPosition.y, -10), Quaternion.identity) as ParticleSystem;
+		_catchLetterParticle.Play();
+		Destroy(_catchLetterParticle.gameObject, _catchLetterParticle.particleSystem.duration);
 	}
 	
 	public void displayEatPoints(Vector3 pPosition, int pPoints)
@@ -193,8 +193,8 @@ public class FXManager : MonoBehaviour
 	{
 		// x is forced to 0, so launch messages are centred horizontally whatever pPosition.x is.
 		Transform 	_launchMsg 					= (Transform)Instantiate(damageTxt, new Vector3(0, pPosition.y + 100, -45), Quaternion.identity);
-		exSpriteFont _aieTxtFont 				= _launchMsg.GetComponent<exSpriteFont>();
-		_aieTxtFont.text 						= pName + " " + LanguageManager.Instance.getString("isLaunched");
+		exSpriteFont _launchMsgFont 				= _launchMsg.GetComponent<exSpriteFont>();
+		_launchMsgFont.text 						= pName + " " + LanguageManager.Instance.getString("isLaunched");
 		
 		// Starts squashed to width 0 and height 3, then springs elastically back to the prefab
 		// scale while rising 100 units.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GravityObject : MonoBehaviour {
 
-	List<Rigidbody> listOfTransforms;
+	List<Rigidbody> listOfRigidbodies;
 	public const float updateFrequencyInit = 0.1f;
 	float updateFrequencyTime;
 	public int strenght = 400;
@@ -11,7 +11,7 @@ public class GravityObject : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		updateFrequencyTime = updateFrequencyInit;
-		listOfTransforms = new List<Rigidbody>();
+		listOfRigidbodies = new List<Rigidbody>();
 	}
 	
 	// Update is called once per frame
@@ -19,14 +19,14 @@ public class GravityObject : MonoBehaviour {
 	}
 
 	void FixedUpdate() {
-		if(listOfTransforms.Count > 0){
+		if(listOfRigidbodies.Count > 0){
 			if(updateFrequencyTime > 0){
 				updateFrequencyTime -= Time.deltaTime;
 			}else{
-				foreach(Rigidbody t in listOfTransforms){
-					if(t != null){
-						Vector3 distance = new Vector3((transform.position.x - t.transform.position.x), (transform.position.y - t.transform.position.y), (transform.position.z - t.transform.position.z));
-						t.AddForce(distance.normalized * strenght / distance.magnitude * t.mass);
+				foreach(Rigidbody rb in listOfRigidbodies){
+					if(rb != null){
+						Vector3 distance = new Vector3((transform.position.x - rb.transform.position.x), (transform.position.y - rb.transform.position.y), (transform.position.z - rb.transform.position.z));
+						rb.AddForce(distance.normalized * strenght / distance.magnitude * rb.mass);
 					}
 				}
 				updateFrequencyTime = updateFrequencyInit;
@@ -35,13 +35,13 @@ public class GravityObject : MonoBehaviour {
 	}
 
 	public void addObjectToAttraction(Rigidbody pRigidBody){
-		if(!listOfTransforms.Contains(pRigidBody)){
-			listOfTransforms.Add(pRigidBody);
+		if(!listOfRigidbodies.Contains(pRigidBody)){
+			listOfRigidbodies.Add(pRigidBody);
 		}
 	}
 	public void removeObjectFromAttraction(Rigidbody pRigidBody){
-		if(listOfTransforms.Contains(pRigidBody)){
-			listOfTransforms.Remove(pRigidBody);
+		if(listOfRigidbodies.Contains(pRigidBody)){
+			listOfRigidbodies.Remove(pRigidBody);
 		}
 	}
 }

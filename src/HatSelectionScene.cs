@@ -10,8 +10,8 @@ public class HatSelectionScene : MonoBehaviour
 	public exSpriteFont pageNumber;
 	public exSpriteFont hatEquiped;
 
-	private float levelPrefabWidth;
-	private float levelPrefabHeight;
+	private float hatPrefabWidth;
+	private float hatPrefabHeight;
 	private float margeX = 10.0f;
 	private float margeY = 10.0f;
 	private HudButtons hudButtons;
@@ -24,8 +24,8 @@ public class HatSelectionScene : MonoBehaviour
 	
 	private void Start()
 	{		
-		levelPrefabHeight = hatPrefab.GetComponent<exSprite>().height;
-		levelPrefabWidth = hatPrefab.GetComponent<exSprite>().width;
+		hatPrefabHeight = hatPrefab.GetComponent<exSprite>().height;
+		hatPrefabWidth = hatPrefab.GetComponent<exSprite>().width;
 
 		createHats(currentIndex, numberOfHatsToDisplay);
 		
@@ -153,7 +153,7 @@ public class HatSelectionScene : MonoBehaviour
 			Hat hatTmp = hats[index++];
 			
 			hatTmp.init((short)(hatTmp.getId() + (numberOfHatsToDisplay * pDirection)));
-			hatTmp.transform.position = new Vector3((-2 + (hatTmp.getId()%5)) * (levelPrefabWidth + margeX), hatTmp.transform.position.y, hatTmp.transform.position.z);
+			hatTmp.transform.position = new Vector3((-2 + (hatTmp.getId()%5)) * (hatPrefabWidth + margeX), hatTmp.transform.position.y, hatTmp.transform.position.z);
 			iTween.MoveFrom(hatTmp.gameObject, iTween.Hash("position", new Vector3(1000 * pDirection, hatTmp.transform.position.y, hatTmp.transform.position.z), "time", 0.3f));		
 		}
 
@@ -167,8 +167,8 @@ public class HatSelectionScene : MonoBehaviour
 		for(int hatNumber = pFirst; hatNumber < pLast; hatNumber++)
 		{
 			Hat newHat = (Hat) Instantiate(hatPrefab, 
-						                   new Vector3((-2 + (hatNumber%5)) * (levelPrefabWidth + margeX), 
-						   							   CameraAdapter.getYTopBorder() - (levelPrefabHeight * 5) - ((levelPrefabHeight + margeY) * (hatNumber/5)),
+						                   new Vector3((-2 + (hatNumber%5)) * (hatPrefabWidth + margeX), 
+						   							   CameraAdapter.getYTopBorder() - (hatPrefabHeight * 5) - ((hatPrefabHeight + margeY) * (hatNumber/5)),
 						   							   0),
 						                   				Quaternion.identity);
 			newHat.transform.parent = this.gameObject.transform;

@@ -51,12 +51,12 @@ public class PopupAchievement : MonoBehaviour
 		//Specifique au succès genomerit qui est special quelque peu special
 		if(pAchievement.getId() == 4){
 			string nbAchievementDebloque = "0";
-			int temp = pAchievement.currentValue;
-			if(temp == 1 || temp == 10 || temp == 100){
+			int achievementValue = pAchievement.currentValue;
+			if(achievementValue == 1 || achievementValue == 10 || achievementValue == 100){
 				nbAchievementDebloque = "1";
-			}else if(temp == 11 || temp == 110 || temp == 101){
+			}else if(achievementValue == 11 || achievementValue == 110 || achievementValue == 101){
 				nbAchievementDebloque = "2";
-			}else if(temp == 111){
+			}else if(achievementValue == 111){
 				nbAchievementDebloque = "3";
 			}
 			currentValue.text = nbAchievementDebloque+"/3";

@@ -24,20 +24,20 @@ public class ZoomCamera : MonoBehaviour {
 		if(mustAppear){
 			// Moves the viewport 0.1 per frame: starting at x -1, it steps through -0.9 and onward
 			// up to about 0.1, then stops once the next step would reach 0.2.
-			float pCurrentSize = myCamera.rect.x + 0.1f;
+			float nextX = myCamera.rect.x + 0.1f;
 
-			if(pCurrentSize < 0.2f){
-				myCamera.rect = new Rect(pCurrentSize,0.3f,0.5f,0.5f);
+			if(nextX < 0.2f){
+				myCamera.rect = new Rect(nextX,0.3f,0.5f,0.5f);
 			}else{
 				mustAppear = false;
 			}
 
 		}else if(mustDisAppear){
-			float pCurrentSize = myCamera.rect.x - 0.1f;
+			float nextX = myCamera.rect.x - 0.1f;
 			
 			// Slides back 0.1 per frame and disables the camera once the next step would reach -1.
-			if(pCurrentSize > -1f){
-				myCamera.rect = new Rect(pCurrentSize,0.3f,0.5f,0.5f);
+			if(nextX > -1f){
+				myCamera.rect = new Rect(nextX,0.3f,0.5f,0.5f);
 			}else{
 				mustDisAppear = false;
 				camera.enabled = false;

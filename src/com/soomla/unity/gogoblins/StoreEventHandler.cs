@@ -48,18 +48,18 @@ namespace com.soomla.unity.gogoblins {
 			
 			// The first HudButtons found wins; only when none exists is the Game screen's gold
 			// label updated.
-			object[] t = GameObject.FindObjectsOfType(typeof(HudButtons));
-			if(t.Length > 0){
-				HudButtons hudButtons = (HudButtons) t[0];
+			object[] hudButtonsFound = GameObject.FindObjectsOfType(typeof(HudButtons));
+			if(hudButtonsFound.Length > 0){
+				HudButtons hudButtons = (HudButtons) hudButtonsFound[0];
 				hudButtons.gold.setText(PlayerInfo.Instance.getGold());
 				hudButtons.updateTicket();
 			}
 			else{
 				//in game
-				object[] t2 = GameObject.FindObjectsOfType(typeof(Game));
-				if(t2.Length > 0){
-					Game g = (Game) t2[0];
-					g.goldValueText.setText(PlayerInfo.Instance.getGold());
+				object[] gamesFound = GameObject.FindObjectsOfType(typeof(Game));
+				if(gamesFound.Length > 0){
+					Game game = (Game) gamesFound[0];
+					game.goldValueText.setText(PlayerInfo.Instance.getGold());
 				}
 				 
 			}
