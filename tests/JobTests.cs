@@ -1,5 +1,5 @@
-// One short test a job of shared/JOBS.md, played in the player as a user would; jobs 5 (paid), 6 and 21
-// can't be reached by a user here (billing answers unpaid, offers need Tapjoy) and run in this process.
+// One short test a job of the game, played in the player as a user would; a paid purchase, offer points and the
+// store catalogue can't be reached by a user here (billing answers unpaid, offers need Tapjoy) and run in this process.
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -33,14 +33,14 @@ public class JobTests {
 	static void Lacks(string output, params string[] parts) { foreach (string p in parts) Assert.DoesNotContain(p, output); }
 
 	[Fact]
-	public void Job01_StartShowsTitleAndAds() {
+	public void StartShowsTitleAndAds() {
 		string[] s = Run("wait 0.5", "show", "wait 1", "show");
 		Has(s[0] + s[1], "Soomla: store initialized", "scene: SplashScene", "MoPub: createBanner", "ChartBoost: cacheInterstitial");
 		Has(s[2], "scene: TitleScene", "title=Goblin launcher", "music: menu (playing)");
 	}
 
 	[Fact]
-	public void Job02_TitleButtons() {
+	public void TitleButtons() {
 		string[] s = Run(Title, "click btPremium", "wait 1", "show", "click btPremiumOk", "click btClose", "wait 1", "show",
 			"click btHighScore", "click btArcade", "wait 1", "show", "key escape", "wait 1", "key escape");
 		Has(s[1], "PremiumPopup(Clone): title=No ads", "no_ads: the market answered unpaid");
@@ -50,7 +50,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job03_OptionsToggleAndKeepSettings() {
+	public void OptionsToggleAndKeepSettings() {
 		string prefs = Support.NewPrefs();
 		string[] s = RunOn(prefs, "wait 1.5", "click btOptions", "wait 1", "click btMusic", "click btSound", "show",
 			"click btCredits", "wait 1", "show", "click btClose", "wait 1", "click btRestore");
@@ -61,7 +61,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job04_HudButtons() {
+	public void HudShowsCountsAndOpensScreens() {
 		string[] s = Run(Worlds, "click btAchievements", "wait 1", "show", "click btBack", "wait 1", "click btCusto", "wait 1", "show",
 			"key escape", "wait 1", "click btShop", "wait 1", "show");
 		Has(s[1], "topFolder: gold=0, ticket=0, numberOfPlatinumMedals=0/80, scoreTotal=0", "Achievement(Clone) x20");
@@ -70,7 +70,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job05_ShopAnswersUnpaid() {
+	public void ShopAnswersUnpaid() {
 		string[] s = Run(Title, "click btOptions", "wait 1", "click btShop", "wait 1", "click btCoins1", "click btRemoveAds",
 			"click btTapJoy", "click btClose", "wait 1", "show", "load World1Level1", "wait 3.5", "click btShop", "wait 1",
 			"click btClose", "wait 1", Launch, "show");	// the shop in play, then a launch
@@ -82,7 +82,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job05_PaidPurchaseGivesReward() {
+	public void PaidPurchaseGivesReward() {
 		PlayerInfo player = PlayerInfo.Instance;
 		int gold = player.getGold(), tickets = player.getTicket();
 		StoreEventHandler handler = new StoreEventHandler();
@@ -94,7 +94,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job06_OfferPointsBecomeGold() {
+	public void OfferPointsBecomeGold() {
 		int gold = PlayerInfo.Instance.getGold();
 		string log = Support.Capture(() => new GameObject("StoreManager").AddComponent<StoreManager>().HandleTapPointsEarned(50));
 		Assert.Equal(gold + 50, PlayerInfo.Instance.getGold());
@@ -102,7 +102,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job07_WorldSelection() {
+	public void WorldSelection() {
 		string[] s = Run(Title, "click btArcade", "wait 1", "show", "click btOk", "wait 1", "drag -150 320 480", "wait 1", "show",
 			"click World2", "wait 1", "show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1",
 			"click World1", "wait 1", "show");
@@ -122,7 +122,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job08_LevelSelection() {
+	public void LevelSelection() {
 		string[] s = Run(Worlds, "click World1", "wait 1", "show", "click Level 2", "wait 1", "show", "click Level 1", "wait 1", "show");
 		Has(s[1], "label=2, lockSprite=locked");
 		Lacks(s[1], "label=1, lockSprite");
@@ -131,7 +131,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job09_PlayFruitLevel() {
+	public void PlayFruitLevel() {
 		string[] s = Run(Title, "load World1Level1", "wait 1", "show", "wait 2.5", "press Propulsor", "wait 1", "release", "wait 0.5", "show",
 			"wait 3.5", Times(3, Launch), "wait 4", "show", "click btNext", "wait 1", "show");
 		Has(s[1], "popupObjective(Clone): levelNumber=Level 1-1");
@@ -141,7 +141,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job10_GameOverAndContinues() {
+	public void GameOverAndContinues() {
 		// With the 121 gold of a won level, World1Level18 (two goblins) gets one more for 30, then the game-over popup.
 		string[] s = Run(Title, WinLevel1, "load World1Level18", "wait 3.5", "click btAddGoblin", "wait 0.5", "show", Times(3, Launch), "wait 2",
 			"show", "click btAddGoblinGameOver", "wait 1", "show", Launch, "wait 2", "click btAddSuperGoblin", "wait 1", "show",
@@ -161,7 +161,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job11_PauseAndResume() {
+	public void PauseAndResume() {
 		string[] s = Run(Title, "load World1Level1", "wait 3.5", "press Propulsor", "wait 1", "release", "click btPause", "show", "wait 3", "show",
 			"click btPause", "wait 3", "show");
 		Has(s[1], "popupPause(Clone): pauseTitle=pause, tips=", "is launched!");
@@ -170,7 +170,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job12_BonusesAndLevelElements() {
+	public void BonusesAndLevelElements() {
 		// The first launch in levels of the player's table (its letter levels 2, 5, 8, 11, 14, 17, 20 give TUESDAY).
 		int[] levels = { 2, 3, 4, 5, 6, 7, 8, 11, 14, 17, 20 };
 		string[] s = Run(Title, levels.SelectMany(n => Cmds("load World1Level" + n, "wait 3.5", "press Propulsor", "wait 1", "release", "wait 1", "show")).ToArray(),
@@ -188,7 +188,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job13_PainLevel() {
+	public void PainLevel() {
 		string[] s = Run(Title, "load TuesdayLevel1", "wait 3.5", "press Propulsor", "wait 1", "release", "wait 2", "show", "wait 5", "show");
 		Lacks(s[1], "juiceValueText", "scoreValueText=0,");
 		Assert.Matches("damageTxt\\(Clone\\)=\\d+", s[1]);
@@ -196,7 +196,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job14_Achievements() {
+	public void AchievementsRewardedInPlayAndShownOnTheirScreen() {
 		// A Tuesday level reaches the challenge achievement: its message, 50 gold and a ticket.
 		string[] s = Run(Title, "load TuesdayLevel1", "wait 1", "show", "load TitleScene", "wait 1.5", "load AchievementsScene", "wait 1",
 			"click Achievement 1", "wait 1", "show", "click btClose", "wait 1", "show");
@@ -206,7 +206,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job15_Hats() {
+	public void Hats() {
 		string[] s = Run(Worlds, "click btCusto", "wait 1", "click btNext", "wait 1", "show", "click btPrev", "wait 1",
 			"click HatMenu 1", "wait 1", "show", "click btOk", "wait 1", "show");
 		Has(s[1], "pageNumber=2/4");
@@ -220,7 +220,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job16_ThemeSelection() {
+	public void ThemeSelection() {
 		string[] s = Run(Title, WinLevel1, "load ThemeSelectionScene", "wait 1.5", "show", "drag -60 320 700", "wait 1", "show", "click Theme2", "wait 1",
 			"show", "click btOk", "wait 1", "show", "click btClose", "wait 1", "click ButtonPrev", "wait 1", "click Theme1", "wait 1", "click btOk", "wait 1.5", "show",
 			"click ButtonPrev", "wait 1", "click Theme0", "wait 1", "click btOk", "wait 1.5", "show");
@@ -234,14 +234,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job17_MoreGames() {
+	public void MoreGames() {
 		string o = Run(Title, "click btMoreGames", "wait 1", "click btPuzzleForge", "click btHungryCat", "click btGoblinsRush")[0];
 		foreach (string id in new[] { "calralor.puzzleforge", "calralor.hungrycat", "example.goblinsrush" })
 			Has(o, "OpenURL https://play.google.com/store/apps/details?id=com." + id);
 	}
 
 	[Fact]
-	public void Job18_HighScores() {
+	public void HighScores() {
 		string prefs = Support.NewPrefs();	// the Scoreoid stand-in keeps its players beside the prefs file: 15 are there
 		File.WriteAllLines(prefs + ".scoreoid", Enumerable.Range(1, 15).Select(i => "p" + i + "\t" + i * 100));
 		string[] s = RunOn(prefs, "wait 1.5", "load HighScoreScene", "wait 1", "type p3", "wait 1", "show", "type Bob", "wait 1", "show",
@@ -264,7 +264,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job19_ProgressKeptAcrossRuns() {
+	public void ProgressKeptAcrossRuns() {
 		string prefs = Support.NewPrefs();
 		Support.PlayOn(prefs, Cmds(Title, WinLevel1, "click btMenu", "wait 1.5", "click btCusto", "wait 1", "click HatMenu 2", "wait 1", "click btOk", "wait 1"));
 		string[] s = RunOn(prefs, Title, "click btArcade", "wait 1", "show", "click btAchievements", "wait 1", "click Achievement 13",
@@ -281,14 +281,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job20_InterstitialEveryThirdLevel() {
+	public void InterstitialEveryThirdLevel() {
 		string[] s = Run(Title, WinLevel1, "show", "click btRetry", Win, "show", "click btRetry", Win, "show");
 		Assert.DoesNotContain("showInterstitial", s[0] + s[1]);
 		Has(s[2], "ChartBoost: showInterstitial");
 	}
 
 	[Fact]
-	public void Job21_StoreCatalogue() {
+	public void StoreCatalogue() {
 		LocalStoreInfo.VirtualCurrencyPacks = null;
 		LocalStoreInfo.NonConsumableItems = null;
 		LocalStoreInfo.VirtualCurrencies = null;
@@ -304,7 +304,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job22_MessagesQueuedAndWorldOver() {
+	public void MessagesQueuedAndWorldOver() {
 		// World1Level20 first finished: the world-over message with 2 tickets, then the achievement message queued behind it.
 		string[] s = Run(Title, "load World1Level20", "wait 3.5", Times(5, Launch), "wait 2", "click btNoThanks", "wait 1.5", "show", "wait 1", "show");
 		Has(s[1], "worldOverMessage(Clone): message=world complete! +2 tickets", "tickets: 3");
