@@ -45,7 +45,7 @@ public static class Levels {
 		CameraAdapter adapter = cam.AddComponent<CameraAdapter>();
 		Board board = cam.AddComponent<Board>();
 
-		Sprite(Obj("Background", null, 0, 0, 10), 640, 960, "background").gameObject.AddComponent<Background>();
+		Sprite(Obj("Background", null, 0, 0, 10), Screen.width, Screen.height, "background").gameObject.AddComponent<Background>();
 
 		Hud(game);
 		Launcher(LevelElements.GoblinsLeft(n, tuesday));

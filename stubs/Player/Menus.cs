@@ -82,7 +82,7 @@ public static class Menus {
 		if (!menus) return null;
 		CameraAdapter ca = Add<CameraAdapter>(go);
 		GameObject bg = Obj("Background", null, 0, 0, 10);
-		Sprite(bg, 640, 960, "background");
+		Sprite(bg, Screen.width, Screen.height, "background");
 		ca.background = Add<Background>(bg);
 		CameraPrefabs(ca, "PopupShop");
 		ca.confirmationPopup = Confirm("ConfirmationPopup", null, null, "btOk", "btClose");
